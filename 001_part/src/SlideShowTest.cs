@@ -1,0 +1,120 @@
+using UnityEngine;
+using System.Collections.Generic;
+using ProjNet.Geometries;
+using ProjNet.Converters.WellKnownText;
+using ProjNet.CoordinateSystems;
+using ProjNet.CoordinateSystems.Transformations;
+
+/// <summary>
+/// Builds one carousel: three slide cubes, two masks that hide the off-screen slides, and an
+/// invisible touch panel that drives the swiping.
+/// </summary>
+public class SlideShowTest : MonoBehaviour{
+	private GameObject[] obj = new GameObject[3];
+	private GameObject[] mask = new GameObject[2];
+	private GameObject touch_listener_obj;
+	
+	public List<Texture2D> texTmp = new List<Texture2D>();
+	/// <summary>
+	/// Index 0 is the slide width used as the spacing step, so with 40 the slides sit at x-40, x
+	/// and x+40.
+	/// </summary>
+	private float[] f = new float[] {40, 20, 0, 0, 6}; // w, h, x, y, z_offset
+	public int num;
+	public float W = 800.0f; // SlideShow size
+	public float H = 600.0f;
+	public float X;
+	public float Y;
+	public float Z;
+	public float z = 98;
+	
+	void Start() {
+		obj[0] = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		obj[1] = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		obj[2] = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		mask[0] = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		mask[1] = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		touch_listener_obj = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		// These names must match the lookups in the touch script's Start, which finds the slides
+		// by "SlideShow_"+num+"_prev/current/next"; two carousels with the same num would collide.
+		obj[0].name = "SlideShow_"+num+"_prev";
+		obj[1].name = "SlideShow_"+num+"_current";
+		obj[2].name = "SlideShow_"+num+"_next";
+		mask[0].name = "SlideShow_"+num+"_Left_mask";
+		mask[1].name = "SlideShow_"+num+"_Right_mask";
+		touch_listener_obj.name = "SlideShow_"+num+"_Touch_Listener";
+		
+		touch_listener_obj.renderer.material.shader = Shader.Find("Transparent/Diffuse");
+		Color _color = touch_listener_obj.renderer.material.color;
+		// Alpha 0 keeps the touch panel invisible while its collider still catches raycasts.
+		touch_listener_obj.renderer.material.color = new Color(_color.r, _color.g, _color.b, 0.0f);
+		mask[0].renderer.material = Resources.Load("Material/back",typeof(Material)) as Material;
+		mask[1].renderer.material = Resources.Load("Material/back",typeof(Material)) as Material;
+		
+		// Slot 0 gets texture 1 and slot 2 gets the last texture, so the neighbours of texture 0
+		// are already loaded. An empty list would throw on texTmp[0].
+		if(texTmp.Count == 1){
+			obj[0].renderer.material.mainTexture = texTmp[0];
+			// A scale of (-1,-1) flips the image on both axes to match how the cube face maps it.
+			obj[0].renderer.material.mainTextureScale = new Vector2(-1, -1);
+			obj[0].renderer.material.shader = Shader.Find("Unlit/Transparent");		
+			obj[1].renderer.material.mainTexture = texTmp[0];
+			obj[1].renderer.material.mainTextureScale = new Vector2(-1, -1);
+			obj[1].renderer.material.shader = Shader.Find("Unlit/Transparent");	
+			obj[2].renderer.material.mainTexture = texTmp[0];
+			obj[2].renderer.material.mainTextureScale = new Vector2(-1, -1);
+			obj[2].renderer.material.shader = Shader.Find("Unlit/Transparent");	
+		}
+		else if(texTmp.Count == 2){
+			obj[0].renderer.material.mainTexture = texTmp[1];
+			obj[0].renderer.material.mainTextureScale = new Vector2(-1, -1);
+			obj[0].renderer.material.shader = Shader.Find("Unlit/Transparent");	
+			obj[1].renderer.material.mainTexture = texTmp[0];
+			obj[1].renderer.material.mainTextureScale = new Vector2(-1, -1);
+			obj[1].renderer.material.shader = Shader.Find("Unlit/Transparent");	
+			obj[2].renderer.material.mainTexture = texTmp[texTmp.Count-1];
+			obj[2].renderer.material.mainTextureScale = new Vector2(-1, -1);
+			obj[2].renderer.material.shader = Shader.Find("Unlit/Transparent");	
+		}
+		else{
+			obj[0].renderer.material.mainTexture = texTmp[1];
+			obj[0].renderer.material.mainTextureScale = new Vector2(-1, -1);
+			obj[0].renderer.material.shader = Shader.Find("Unlit/Transparent");
+			obj[1].renderer.material.mainTexture = texTmp[0];
+			obj[1].renderer.material.mainTextureScale = new Vector2(-1, -1);
+			obj[1].renderer.material.shader = Shader.Find("Unlit/Transparent");
+			obj[2].renderer.material.mainTexture = texTmp[texTmp.Count-1];
+			obj[2].renderer.material.mainTextureScale = new Vector2(-1, -1);
+			obj[2].renderer.material.shader = Shader.Find("Unlit/Transparent");
+		}
+		
+		// The side slides sit 0.001 further back in z so the current slide draws in front where
+		// they overlap.
+		obj[0].transform.position = new Vector3(X+f[2]-f[0],Y+f[3],Z+z+0.001f);
+		obj[1].transform.position = new Vector3(X+f[2],Y+f[3],Z+z);
+		obj[2].transform.position = new Vector3(X+f[2]+f[0],Y+f[3],Z+z+0.001f);
+		// Each mask is 2 widths wide and centred 1.5 widths out, covering from one width to two
+		// widths from the centre, which is where the side slides rest.
+		mask[0].transform.position = new Vector3(X+f[2]-1.5f*f[0],Y+f[3],Z+z);
+		mask[1].transform.position = new Vector3(X+f[2]+1.5f*f[0],Y+f[3],Z+z);
+		// The panel is 0.001 closer than the current slide so touches hit it first; it is 1 unit
+		// wider than a slide.
+		touch_listener_obj.transform.position = new Vector3(X+f[2],Y+f[3],Z+z-0.001f);
+		
+		obj[0].transform.localScale = new Vector3(f[0],f[1],0.01f);
+		obj[1].transform.localScale = new Vector3(f[0],f[1],0.01f);
+		obj[2].transform.localScale = new Vector3(f[0],f[1],0.01f);
+		mask[0].transform.localScale = new Vector3(2*f[0],f[1]+0.1f,0.01f);
+		mask[1].transform.localScale = new Vector3(2*f[0],f[1]+0.1f,0.01f);
+		touch_listener_obj.transform.localScale = new Vector3(f[0]+1,f[1],0.01f);
+		
+		// The texture count and array are handed over here; the touch script uses gallery_size to
+		// wrap current_index.
+		touch_listener_obj.AddComponent("OnTouchScript");
+		(touch_listener_obj.GetComponent("OnTouchScript") as OnTouchScript).gallery_size = texTmp.Count;
+		(touch_listener_obj.GetComponent("OnTouchScript") as OnTouchScript)._texture = texTmp.ToArray();
+	}
+	
+	void Update () {
+	}
+}

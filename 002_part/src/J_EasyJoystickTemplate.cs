@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Empty placeholder component with no behaviour when attached.
+/// </summary>
+[Serializable]
+public class J_EasyJoystickTemplate : MonoBehaviour
+{
+	public virtual void Main ()
+	{
+	}
+}
