@@ -211,10 +211,10 @@ public class OnTouchScript1 : MonoBehaviour {
 			current_index++;
 			// Loads the texture that belongs in the new prev slot. Example with 6 images: at index
 			// 5 it loads texture 0, so the sequence wraps.
-			if(current_index >= gallery_size-1){
+			if(current_index == gallery_size-1){
 				tmp_obj[0].renderer.material.mainTexture = _texture[0];
 			}
-			else if(current_index >= gallery_size){
+			else if(current_index == gallery_size){
 				current_index = 0;
 				tmp_obj[0].renderer.material.mainTexture = _texture[current_index+1];
 			}

@@ -376,7 +376,7 @@ public class ProgressBar : MonoBehaviour
 				break;
 			case "has_error_3_during_load":
 				
-				GUI.DrawTexture (ResizeGUI(new Rect(0,y_error,828,296),"cc"), error_2_during_download_text);
+				GUI.DrawTexture (ResizeGUI(new Rect(0,y_error,828,296),"cc"), error_3_during_load_text);
 				
 				if (cancel_id == "main1_id") {
 					if (GUI.Button(ResizeGUI(new Rect(x_OK,y_OK,120,60),"cc"), string.Empty, style1)){

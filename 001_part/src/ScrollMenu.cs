@@ -190,7 +190,7 @@ public class ScrollMenu : MonoBehaviour {
 				if(x != null)
 				{
 
-					renderStr = PersianRenderer.RenderStr(x,numbermode);
+					renderStr = PersianRenderer.PersianRenderer.RenderStr(x,numbermode);
 					if (GUI.Button(ResizeGUI(new Rect (0, i* menu_height + menu_padding , 2048, menu_height - menu_padding), "lt"),string.Empty))
 					{
 						print("menu_"+i);

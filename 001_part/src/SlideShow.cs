@@ -57,6 +57,7 @@ public class SlideShow {
 
 		// s[3] to s[6] are split and parsed, but the results are not used below. An unparsable
 		// entry leaves 0.
+		{
 		string[] p1 = s[3].Split (',');
 		string[] p2 = s[4].Split (',');
 		float[] f_p1 = new float[p1.Length];
@@ -71,6 +72,7 @@ public class SlideShow {
 		
 		string[] p3 = s[5].Split (',');
 		string[] p4 = s[6].Split (',');
+		}
 		Texture2D[] _t = new Texture2D[6];
 		for (int i = 0; i < 6; i++) {
 			_t[i] = texture[i];	

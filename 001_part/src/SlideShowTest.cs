@@ -110,9 +110,9 @@ public class SlideShowTest : MonoBehaviour{
 		
 		// The texture count and array are handed over here; the touch script uses gallery_size to
 		// wrap current_index.
-		touch_listener_obj.AddComponent("OnTouchScript");
-		(touch_listener_obj.GetComponent("OnTouchScript") as OnTouchScript).gallery_size = texTmp.Count;
-		(touch_listener_obj.GetComponent("OnTouchScript") as OnTouchScript)._texture = texTmp.ToArray();
+		touch_listener_obj.AddComponent("OnTouchScript1");
+		(touch_listener_obj.GetComponent("OnTouchScript1") as OnTouchScript1).gallery_size = texTmp.Count;
+		(touch_listener_obj.GetComponent("OnTouchScript1") as OnTouchScript1)._texture = texTmp.ToArray();
 	}
 	
 	void Update () {

@@ -93,9 +93,9 @@ public class SlideShowTest1 : MonoBehaviour{
 		
 		// The touch script reads gallery_size and _texture to choose textures when the slides
 		// wrap.
-		touch_listener_obj.AddComponent("OnTouchScript");
-		(touch_listener_obj.GetComponent("OnTouchScript") as OnTouchScript).gallery_size = texTmp.Count;
-		(touch_listener_obj.GetComponent("OnTouchScript") as OnTouchScript)._texture = texTmp.ToArray();
+		touch_listener_obj.AddComponent("OnTouchScript1");
+		(touch_listener_obj.GetComponent("OnTouchScript1") as OnTouchScript1).gallery_size = texTmp.Count;
+		(touch_listener_obj.GetComponent("OnTouchScript1") as OnTouchScript1)._texture = texTmp.ToArray();
 	}
 	
 	void Update () {
