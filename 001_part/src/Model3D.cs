@@ -206,14 +206,13 @@ public class Model3D
 		 model_3d_box_collider.name = "model_3d_box_collider_"+num.ToString();
          // The cube stays invisible; only its BoxCollider is kept, as the tap target that covers
          // the whole model.
-         model_3d_box_collider.GetComponent<MeshRenderer>().enabled = false;
+         Object.Destroy(model_3d_box_collider.GetComponent<MeshRenderer>());
     	 // Position and scale are set as world values while the cube has no parent. Parenting
     	 // afterwards keeps that world pose, so this order must stay.
     	 model_3d_box_collider.transform.position = new Vector3((gmo_minX +gmo_X_lenghth /2f),(gmo_minY +gmo_Y_lenghth /2f),(gmo_minZ +gmo_Z_lenghth /2f));
 	     Debug.Log("ZBound: "+gmo_Z_lenghth);
 		 
 		 model_3d_box_collider.transform.localScale = new Vector3(gmo_X_lenghth,gmo_Y_lenghth,gmo_Z_lenghth);
-   		 model_3d_box_collider.transform.parent = model_3d.transform;//child of model_3d
 	
 	/*******************************************************************************/
 		
@@ -347,6 +346,8 @@ public class Model3D
         // start state. The onstart target component must already be added.
         tween_1();
         tween_2();
+        // Parented last, so the child counts above see the model's own meshes only.
+        model_3d_box_collider.transform.parent = model_3d.transform;//child of model_3d
     }
 
     /// <summary>
