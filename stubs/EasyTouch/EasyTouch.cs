@@ -33,8 +33,6 @@ public class EasyTouch : MonoBehaviour
 
 	// Pixels a held finger may move before it counts as a drag.
 	private static float stationaryTolerance = 15f;
-	// Kept only: pickObject is always filled in.
-	private static bool enableAutoSelect = true;
 
 	private class Finger
 	{
@@ -49,9 +47,9 @@ public class EasyTouch : MonoBehaviour
 		stationaryTolerance = tolerance;
 	}
 
+	// pickObject is always filled in.
 	public static void SetEnableAutoSelect(bool enable)
 	{
-		enableAutoSelect = enable;
 	}
 
 	// Where the finger with that index is now; Vector2.zero when it is not down.
@@ -127,7 +125,6 @@ public class EasyTouch : MonoBehaviour
 // What a touch event hands its handlers.
 public class Gesture
 {
-	public int fingerIndex;
 	public int touchCount;
 	public Vector2 position;
 	public Vector2 deltaPosition;
@@ -136,7 +133,6 @@ public class Gesture
 
 	internal Gesture(Touch touch, int count)
 	{
-		fingerIndex = touch.fingerId;
 		touchCount = count;
 		position = touch.position;
 		deltaPosition = touch.deltaPosition;

@@ -21,8 +21,7 @@ namespace PersianRenderer
 	public enum NumberMode
 	{
 		Persian,	// ۰۱۲۳۴۵۶۷۸۹ (U+06F0-06F9)
-		Arabic,		// ٠١٢٣٤٥٦٧٨٩ (U+0660-0669)
-		Latin		// 0123456789
+		Arabic		// ٠١٢٣٤٥٦٧٨٩ (U+0660-0669)
 	}
 
 	public static class PersianRenderer

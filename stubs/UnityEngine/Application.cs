@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
+		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, LinuxPlayer = 13
 	}
 
 	public static class Application
@@ -22,7 +22,6 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { World.RequestLevel(name); }
 		public static void LoadLevel(int index) { World.RequestLevel(World.LevelName(index)); }
 		public static AsyncOperation LoadLevelAsync(string name) { return World.RequestLevel(name); }
-		public static AsyncOperation LoadLevelAsync(int index) { return World.RequestLevel(World.LevelName(index)); }
 
 		public static void OpenURL(string url)
 		{
@@ -94,10 +93,6 @@ namespace UnityEngine
 			return message is Object && !(Object)message ? "null" : message.ToString();
 		}
 		public static void Log(object message) { Console.WriteLine(Str(message)); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + Str(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + Str(message)); }
-		public static void LogError(object message, Object context) { LogError(message); }
 	}
 }

@@ -4,14 +4,12 @@ using System;
 
 namespace UnityEngine
 {
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+	public enum AudioRolloffMode { Linear = 1 }
 
 	public sealed class AudioClip : Object
 	{
 		internal int m_samples, m_channels = 1, m_frequency = 44100;
 		public float length { get { return m_frequency > 0 ? (float)m_samples / m_frequency : 0f; } }
-		public int samples { get { return m_samples; } }
-		public int channels { get { return m_channels; } }
 		public int frequency { get { return m_frequency; } }
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)

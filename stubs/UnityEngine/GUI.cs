@@ -105,8 +105,6 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text) { Record("Label", position, null, text); }
 
-		public static string TextArea(Rect position, string text) { return DoText(position, text, -1); }
-		public static string TextArea(Rect position, string text, int maxLength) { return DoText(position, text, maxLength); }
 		public static string TextArea(Rect position, string text, int maxLength, GUIStyle style) { return DoText(position, text, maxLength); }
 
 		static string DoText(Rect r, string text, int maxLength)

@@ -45,18 +45,18 @@ namespace UnityEngine
 		public static void Click(float x, float y)
 		{
 			Vector2 p = new Vector2(x, Screen.height - y);
-			Input.s_queue.Enqueue(new InputFrame { hasTouch = true, touch = MakeTouch(p, Vector2.zero, TouchPhase.Began), mouseDown = true, mouseHeld = true, guiClick = true, guiPoint = new Vector2(x, y) });
+			Input.s_queue.Enqueue(new InputFrame { hasTouch = true, touch = MakeTouch(p, Vector2.zero, TouchPhase.Began), mouseDown = true, guiClick = true, guiPoint = new Vector2(x, y) });
 			Input.s_queue.Enqueue(new InputFrame { hasTouch = true, touch = MakeTouch(p, Vector2.zero, TouchPhase.Ended) });
 		}
 
 		public static void Drag(float x1, float y1, float x2, float y2)
 		{
 			Vector2 a = new Vector2(x1, Screen.height - y1), b = new Vector2(x2, Screen.height - y2), prev = a;
-			Input.s_queue.Enqueue(new InputFrame { hasTouch = true, touch = MakeTouch(a, Vector2.zero, TouchPhase.Began), mouseDown = true, mouseHeld = true });
+			Input.s_queue.Enqueue(new InputFrame { hasTouch = true, touch = MakeTouch(a, Vector2.zero, TouchPhase.Began), mouseDown = true });
 			for (int i = 1; i <= 10; i++)
 			{
 				Vector2 p = a + (b - a) * (i / 10f);
-				Input.s_queue.Enqueue(new InputFrame { hasTouch = true, touch = MakeTouch(p, p - prev, TouchPhase.Moved), mouseHeld = true });
+				Input.s_queue.Enqueue(new InputFrame { hasTouch = true, touch = MakeTouch(p, p - prev, TouchPhase.Moved) });
 				prev = p;
 			}
 			Input.s_queue.Enqueue(new InputFrame { hasTouch = true, touch = MakeTouch(b, Vector2.zero, TouchPhase.Ended) });
@@ -66,10 +66,6 @@ namespace UnityEngine
 		public static void SetAxis(string name, float value) { Input.s_axes[name] = value; }
 		public static void SetScreen(int width, int height, float dpi) { Screen.s_width = width; Screen.s_height = height; Screen.s_dpi = dpi; }
 
-		public static T AddComponent<T>(GameObject go, Action<T> configure) where T : Component
-		{
-			return (T)World.AddComponent(go, typeof(T), configure == null ? (Action<Component>)null : c => configure((T)c));
-		}
 		public static Component AddComponent(GameObject go, Type t, Action<Component> configure) { return World.AddComponent(go, t, configure); }
 
 		// Destroys every object (DontDestroyOnLoad ones too) and clears time, input, screen, GUI state and records.

@@ -20,7 +20,7 @@ namespace UnityEngine
 	{
 		public bool hasTouch;
 		public Touch touch;
-		public bool mouseDown, mouseHeld;
+		public bool mouseDown;
 		public bool guiClick;          // a GUI click at guiPoint (top-left pixels)
 		public Vector2 guiPoint;
 	}
@@ -45,8 +45,6 @@ namespace UnityEngine
 		}
 
 		public static Vector3 mousePosition { get { return s_mouse; } }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && s_cur.mouseDown; }
-		public static bool GetMouseButton(int button) { return button == 0 && s_cur.mouseHeld; }
 		public static float GetAxis(string axisName) { float v; return s_axes.TryGetValue(axisName, out v) ? v : 0f; }
 		public static int touchCount { get { return s_cur.hasTouch ? 1 : 0; } }
 		public static Touch GetTouch(int index)
@@ -54,7 +52,6 @@ namespace UnityEngine
 			if (index < 0 || index >= touchCount) throw new ArgumentException("Index out of bounds.");
 			return s_cur.touch;
 		}
-		public static Touch[] touches { get { return s_cur.hasTouch ? new[] { s_cur.touch } : new Touch[0]; } }
 	}
 
 	public static class Screen
@@ -69,7 +66,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return Host.FrameTime; } }
-		public static float time { get { return (float)World.time; } }
 		public static int frameCount { get { return World.frame; } }
 	}
 }

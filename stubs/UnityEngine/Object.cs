@@ -100,7 +100,6 @@ namespace UnityEngine
 		public string tag { get { return m_tag; } set { m_tag = value ?? "Untagged"; } }
 		public int layer { get; set; }
 
-		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy
 		{
 			get
@@ -138,10 +137,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(string type) { return GetComponent(World.FindComponentType(type)); }
 
-		public Component[] GetComponents(Type type)
-		{
-			return m_components.Where(c => !c.m_destroyed && type.IsInstanceOfType(c)).ToArray();
-		}
 		public T[] GetComponents<T>() { return m_components.Where(c => !c.m_destroyed && c is T).Cast<T>().ToArray(); }
 
 		public Component GetComponentInChildren(Type type)
@@ -166,7 +161,6 @@ namespace UnityEngine
 			}
 			return list.ToArray();
 		}
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
@@ -175,11 +169,8 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		// --- messages
-		public void SendMessage(string methodName) { World.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { World.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { World.SendMessage(this, methodName, value, true, options); }
 		public void SendMessage(string methodName, SendMessageOptions options) { World.SendMessage(this, methodName, null, false, options); }
 
@@ -234,30 +225,13 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_go; } }
 		public Transform transform { get { return m_go == null ? null : m_go.transform; } }
 		public override string name { get { return m_go == null ? "" : m_go.name; } set { if (m_go != null) m_go.name = value; } }
-		public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
 
-		public Component GetComponent(Type type) { return m_go.GetComponent(type); }
 		public T GetComponent<T>() { return m_go.GetComponent<T>(); }
-		public Component GetComponent(string type) { return m_go.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return m_go.GetComponents(type); }
-		public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
-		public Component GetComponentInChildren(Type type) { return m_go.GetComponentInChildren(type); }
-		public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_go.GetComponentsInChildren(type, includeInactive); }
-		public Component[] GetComponentsInChildren(Type type) { return m_go.GetComponentsInChildren(type, false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_go.GetComponentsInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>() { return m_go.GetComponentsInChildren<T>(false); }
 
 		public Renderer renderer { get { return m_go.renderer; } }
 		public Camera camera { get { return m_go.camera; } }
 		public AudioSource audio { get { return m_go.audio; } }
-		public Collider collider { get { return m_go.collider; } }
-		public Animation animation { get { return m_go.animation; } }
-
-		public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_go.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { m_go.SendMessage(methodName, options); }
 	}
 
 	public class Behaviour : Component
@@ -311,7 +285,6 @@ namespace UnityEngine
 	{
 		internal bool m_done;
 		public bool isDone { get { return m_done; } }
-		public float progress { get { return m_done ? 1f : 0f; } }
 	}
 
 	public sealed class Coroutine : YieldInstruction

@@ -3,7 +3,6 @@
 // drawn; the state is kept so that scripts and the host can read it.
 using System;
 using System.Collections.Generic;
-using System.IO;
 
 namespace UnityEngine
 {
@@ -75,7 +74,6 @@ namespace UnityEngine
 			}
 			set { m_shared = value; }
 		}
-		public Material[] materials { get { return new Material[] { material }; } set { material = value != null && value.Length > 0 ? value[0] : null; } }
 
 		internal virtual Bounds LocalBounds()
 		{
@@ -91,8 +89,7 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		internal Vector3[] m_positions = new Vector3[0];
-		internal float m_startWidth = 1, m_endWidth = 1;
-		public void SetWidth(float start, float end) { m_startWidth = start; m_endWidth = end; }
+		public void SetWidth(float start, float end) { }
 		public void SetVertexCount(int count) { Array.Resize(ref m_positions, Math.Max(0, count)); }
 		public void SetPosition(int index, Vector3 position)
 		{
@@ -157,7 +154,6 @@ namespace UnityEngine
 		public Vector3 point { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public static class Physics
@@ -188,8 +184,8 @@ namespace UnityEngine
 
 	public sealed class Mesh : Object
 	{
-		Vector3[] m_vertices = new Vector3[0], m_normals = new Vector3[0];
-		Vector2[] m_uv = new Vector2[0], m_uv2 = new Vector2[0];
+		Vector3[] m_vertices = new Vector3[0];
+		Vector2[] m_uv = new Vector2[0];
 		int[] m_triangles = new int[0];
 		Bounds m_bounds;
 		[NonSerialized] internal object m_owner;
@@ -198,15 +194,13 @@ namespace UnityEngine
 		internal Mesh Copy() { Mesh m = (Mesh)ShallowCopy(); m.m_destroyed = false; return m; }
 
 		public Vector3[] vertices { get { return (Vector3[])m_vertices.Clone(); } set { m_vertices = value == null ? new Vector3[0] : (Vector3[])value.Clone(); RecalculateBounds(); } }
-		public Vector3[] normals { get { return (Vector3[])m_normals.Clone(); } set { m_normals = value == null ? new Vector3[0] : (Vector3[])value.Clone(); } }
 		public Vector2[] uv { get { return (Vector2[])m_uv.Clone(); } set { m_uv = value == null ? new Vector2[0] : (Vector2[])value.Clone(); } }
-		public Vector2[] uv2 { get { return (Vector2[])m_uv2.Clone(); } set { m_uv2 = value == null ? new Vector2[0] : (Vector2[])value.Clone(); } }
 		public int[] triangles { get { return (int[])m_triangles.Clone(); } set { m_triangles = value == null ? new int[0] : (int[])value.Clone(); } }
 		public Bounds bounds { get { return m_bounds; } set { m_bounds = value; } }
 
 		public void Clear()
 		{
-			m_vertices = new Vector3[0]; m_normals = new Vector3[0]; m_uv = new Vector2[0]; m_uv2 = new Vector2[0]; m_triangles = new int[0]; m_bounds = new Bounds();
+			m_vertices = new Vector3[0]; m_uv = new Vector2[0]; m_triangles = new int[0]; m_bounds = new Bounds();
 		}
 
 		public void RecalculateBounds()
@@ -217,19 +211,7 @@ namespace UnityEngine
 			m_bounds = b;
 		}
 
-		public void RecalculateNormals()
-		{
-			Vector3[] n = new Vector3[m_vertices.Length];
-			for (int i = 0; i + 2 < m_triangles.Length; i += 3)
-			{
-				int a = m_triangles[i], b = m_triangles[i + 1], c = m_triangles[i + 2];
-				if (a >= n.Length || b >= n.Length || c >= n.Length) continue;
-				Vector3 f = Vector3.Cross(m_vertices[b] - m_vertices[a], m_vertices[c] - m_vertices[a]);
-				n[a] += f; n[b] += f; n[c] += f;
-			}
-			for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-			m_normals = n;
-		}
+		public void RecalculateNormals() { }
 
 		public void Optimize() { }
 
@@ -245,13 +227,11 @@ namespace UnityEngine
 				m.vertices = new[] { new Vector3(-5, 0, -5), new Vector3(5, 0, -5), new Vector3(-5, 0, 5), new Vector3(5, 0, 5) };
 				m.uv = new[] { new Vector2(1, 1), new Vector2(0, 1), new Vector2(1, 0), new Vector2(0, 0) };
 				m.triangles = new[] { 0, 2, 1, 2, 3, 1 };
-				m.normals = new[] { Vector3.up, Vector3.up, Vector3.up, Vector3.up };
 				return m;
 			}
 			List<Vector3> v = new List<Vector3>();
 			List<Vector2> uv = new List<Vector2>();
 			List<int> tri = new List<int>();
-			List<Vector3> nor = new List<Vector3>();
 			Vector3[] dirs = { Vector3.forward, -Vector3.forward, Vector3.up, -Vector3.up, Vector3.right, -Vector3.right };
 			foreach (Vector3 n in dirs)
 			{
@@ -259,11 +239,11 @@ namespace UnityEngine
 				Vector3 b = Vector3.Cross(n, a);
 				int s = v.Count;
 				Vector3[] corners = { n - a - b, n + a - b, n - a + b, n + a + b };
-				foreach (Vector3 c in corners) { v.Add(Vector3.Scale(c, half)); nor.Add(n); }
+				foreach (Vector3 c in corners) { v.Add(Vector3.Scale(c, half)); }
 				uv.Add(new Vector2(0, 0)); uv.Add(new Vector2(1, 0)); uv.Add(new Vector2(0, 1)); uv.Add(new Vector2(1, 1));
 				tri.AddRange(new[] { s, s + 2, s + 1, s + 2, s + 3, s + 1 });
 			}
-			m.vertices = v.ToArray(); m.uv = uv.ToArray(); m.triangles = tri.ToArray(); m.normals = nor.ToArray();
+			m.vertices = v.ToArray(); m.uv = uv.ToArray(); m.triangles = tri.ToArray();
 			return m;
 		}
 	}
@@ -340,7 +320,7 @@ namespace UnityEngine
 		public void SetTexture(string propertyName, Texture texture) { m_textures[propertyName] = texture; }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12 }
+	public enum TextureFormat { ARGB32 = 5, DXT1 = 10 }
 
 	public class Texture : Object
 	{
@@ -351,9 +331,8 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public TextureFormat format { get; private set; }
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { m_width = width; m_height = height; this.format = format; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { m_width = width; m_height = height; }
 
 		// Reads the size from a PNG or JPEG header; anything else gives Unity's 8x8 "missing image" size.
 		public bool LoadImage(byte[] data)
@@ -362,7 +341,6 @@ namespace UnityEngine
 			bool ok = ImageHeader.TryRead(data, out w, out h);
 			if (!ok) { w = 8; h = 8; }
 			m_width = w; m_height = h;
-			format = TextureFormat.ARGB32;
 			return ok;
 		}
 	}
@@ -402,7 +380,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { MiddleCenter = 4 }
 
 	public sealed class TextMesh : Component
 	{
@@ -417,7 +395,7 @@ namespace UnityEngine
 		public GUIText() { text = ""; }
 	}
 
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+	public enum WrapMode { Loop = 2 }
 
 	public sealed class Animation : Behaviour
 	{

@@ -52,9 +52,7 @@ public class VideoPlayerHelper
 		PAUSED,
 		STOPPED,
 		PLAYING,
-		READY,
-		NOT_READY,
-		ERROR
+		READY
 	}
 
 	MediaState mState = MediaState.READY;

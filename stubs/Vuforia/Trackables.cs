@@ -14,11 +14,9 @@ public class TrackableBehaviour : MonoBehaviour
 	public enum Status
 	{
 		UNKNOWN,
-		UNDEFINED,
-		NOT_FOUND,
+		NOT_FOUND = 2,
 		DETECTED,
-		TRACKED,
-		EXTENDED_TRACKED
+		TRACKED
 	}
 
 	internal string mTrackableName = "";
@@ -28,11 +26,6 @@ public class TrackableBehaviour : MonoBehaviour
 	public string TrackableName
 	{
 		get { return mTrackableName; }
-	}
-
-	public Status CurrentStatus
-	{
-		get { return mStatus; }
 	}
 
 	public void RegisterTrackableEventHandler(ITrackableEventHandler trackableEventHandler)
