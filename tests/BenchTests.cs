@@ -81,28 +81,29 @@ public class BenchTests : PlayerTest {
 	// ---- SlideShowTest / SlideShowTest1 with OnTouchScript1: three slides 40 wide at z 98; the
 	// one at x 0 is shown.
 
-	static string ShownSlide() {
+	static string ShownSlide(int num = 0) {
 		foreach (string slot in new[] { "prev", "current", "next" }) {
-			GameObject s = GameObject.Find("SlideShow_0_" + slot);
+			GameObject s = GameObject.Find("SlideShow_" + num + "_" + slot);
 			if (Math.Abs(s.transform.position.x) < 0.01f)
 				return s.renderer.material.mainTexture.name;
 		}
 		return null;
 	}
 
-	// Ten advances go round the four pictures twice and more (the wrap past the last one).
+	// Ten advances go round the four pictures twice and more (the wrap past the last one); the
+	// touch script finds the slides by the carousel's num.
 	[Theory]
 	[InlineData("SlideShowTest")]
 	[InlineData("SlideShowTest1")]
 	public void SlideShowAdvancesEveryThreeSecondsAndWrapsWithTheRightPictures(string script) {
 		StartBench();
-		Run("add ss " + script, "wait 0.6");
-		Assert.NotNull(Find<OnTouchScript1>("SlideShow_0_Touch_Listener"));
-		Assert.Equal("texTmp_0", ShownSlide());
+		Run("add ss " + script, "set ss " + script + " num 2", "wait 0.6");
+		Assert.NotNull(Find<OnTouchScript1>("SlideShow_2_Touch_Listener"));
+		Assert.Equal("texTmp_0", ShownSlide(2));
 		var shown = new System.Collections.Generic.List<string>();
 		for (int i = 0; i < 10; i++) {
 			Run("wait 3");
-			shown.Add(ShownSlide());
+			shown.Add(ShownSlide(2));
 		}
 		Assert.Equal(new[] { 1, 2, 3, 0, 1, 2, 3, 0, 1, 2 }.Select(i => "texTmp_" + i), shown);
 		NoExceptions();

@@ -96,6 +96,7 @@ public class SlideShowTest1 : MonoBehaviour{
 		touch_listener_obj.AddComponent("OnTouchScript1");
 		(touch_listener_obj.GetComponent("OnTouchScript1") as OnTouchScript1).gallery_size = texTmp.Count;
 		(touch_listener_obj.GetComponent("OnTouchScript1") as OnTouchScript1)._texture = texTmp.ToArray();
+		(touch_listener_obj.GetComponent("OnTouchScript1") as OnTouchScript1).num = num;
 	}
 	
 	void Update () {
