@@ -100,7 +100,7 @@ public static class Scenes {
 		Persistent();
 		GameObject main = MakeCamera("Main_Camera", true);
 		main.camera.depth = -10;
-		Player.AddScript<ScrollMenu>(main, null);
+		Player.AddScript<ScrollMenu>(main, s => s.scroll_begin = -2000);
 		Player.AddScript<ProgressBar>(main, ProgressLayout);
 		Player.AddScript<Interface_1>(main, i => i.enabled = false);
 		Touch();

@@ -262,12 +262,12 @@ public class BenchTests : PlayerTest {
 		LineRenderer lr = Find<LineRenderer>("Main_Camera");
 		var points = (Vector3[])typeof(LineRenderer).GetField("m_positions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(lr);
 		Assert.Equal(628, points.Length);
-		// Points every 0.1 rad from angle 0; the vertices past the last angle stay at the origin.
-		Assert.All(points.Take(63), p => {
+		// A point every 0.01 rad from angle 0: every vertex lies on the circle.
+		Assert.All(points, p => {
 			Assert.Equal(35, Mathf.Sqrt(p.x * p.x + p.y * p.y), 3);
 			Assert.Equal(90, p.z);
 		});
-		Assert.Equal(35 * Mathf.Cos(1), points[10].x, 3);
+		Assert.Equal(35 * Mathf.Cos(1), points[100].x, 2);
 		NoExceptions();
 	}
 

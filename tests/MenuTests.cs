@@ -62,11 +62,13 @@ public class MenuTests : PlayerTest {
 		Run("drag 300 200 300 400");
 		Assert.True(Menu.scroll_move > 200, "scrolled " + Menu.scroll_move);
 		Assert.Equal(top + Menu.scroll_move * 800f / 1536f, Entries[0].Rect.y, 1);
-		// Up past the top: stops within one step of scroll_begin (0).
-		Run("drag 300 400 300 100", "drag 300 400 300 100");
-		Assert.InRange(Menu.scroll_move, -48, 0);
+		// Up past the top: stops within one step of the scene's scroll_begin (-2000).
+		for (int k = 0; k < 12; k++)
+			Run("drag 300 400 300 100");
+		Assert.InRange(Menu.scroll_move, -2048, -2000);
 		// Down past the end: stops within one step of scroll_end + 200.
-		Run("drag 300 50 300 750", "drag 300 50 300 750", "drag 300 50 300 750");
+		for (int k = 0; k < 12; k++)
+			Run("drag 300 50 300 750");
 		Assert.InRange(Menu.scroll_move, 2200, 2200 + 112);
 	}
 

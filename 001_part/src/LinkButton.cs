@@ -21,13 +21,6 @@ public class LinkButton : MonoBehaviour
 	public string[] MenuElementSubAction;
 	public string[] MenuElement;
 
-	// Kept as given; their use is not shown by the code (Model3D passes f[22], its collider
-	// object, f[40..43] and f[39]; Pct f[22], an empty object, zeros and f[23]).
-	public float f_22;
-	public GameObject link_gmo;
-	public float[] f_40_43;
-	public float f_39;
-
 	public bool show_menu = false;
 
 	// Side of a menu icon on the 1280x800 design screen.
@@ -41,10 +34,6 @@ public class LinkButton : MonoBehaviour
 		action = _action;
 		link = _link;
 		MenuTexture = _MenuTexture;
-		f_22 = _f_22;
-		link_gmo = _link_gmo;
-		f_40_43 = _f_40_43;
-		f_39 = _f_39;
 		linkPositionX = _linkPositionX;
 		linkPositionY = _linkPositionY;
 		MenuElementSubAction = _MenuElementSubAction;

@@ -21,7 +21,7 @@ public class line_rrender : MonoBehaviour {
 		lr.SetVertexCount(index);
 		int count=0;
 		float circleRed=35f;
-		for(float i=0;i<6.28f;i+=0.1f)
+		for(float i=0;i<6.28f;i+=angle)
 		{
 			xp=circleRed*Mathf.Cos(i);
 			yp=circleRed*Mathf.Sin(i);

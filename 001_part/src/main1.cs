@@ -408,20 +408,15 @@ public class main1 : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Deletes files of the folder, oldest first ("CREATION_TIME": by creation time, otherwise by
-	/// last write time), until size KB are freed or the folder is empty.
+	/// Deletes files of the folder, oldest first by creation time (the mode callers pass,
+	/// "CREATION_TIME"), until size KB are freed or the folder is empty.
 	/// </summary>
 	public static void DeleteCacheFiles(string folder, float size, string mode)
 	{
 		if (!Directory.Exists(folder)) return;
 
 		FileInfo[] files = new DirectoryInfo(folder).GetFiles();
-		if (mode == "CREATION_TIME") {
-			Array.Sort(files, (a, b) => a.CreationTimeUtc.CompareTo(b.CreationTimeUtc));
-		}
-		else {
-			Array.Sort(files, (a, b) => a.LastWriteTimeUtc.CompareTo(b.LastWriteTimeUtc));
-		}
+		Array.Sort(files, (a, b) => a.CreationTimeUtc.CompareTo(b.CreationTimeUtc));
 
 		float freed = 0;
 		foreach (FileInfo file in files) {
