@@ -14,6 +14,8 @@ using System.Globalization;
 
 static class Program {
 
+	const string Usage = "usage: dotnet run --project example -- [SCENE] [--data DIR] [--screen WxH] [--dpi N]";
+
 	public static int Main(string[] args) {
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
@@ -46,12 +48,12 @@ static class Program {
 		}
 		catch (IndexOutOfRangeException) {
 			Console.Error.WriteLine("example: " + args[args.Length - 1] + " needs a value");
-			Console.Error.WriteLine("usage: dotnet run --project example -- [SCENE] [--data DIR] [--screen WxH] [--dpi N]");
+			Console.Error.WriteLine(Usage);
 			return 2;
 		}
 		catch (Exception e) {
 			Console.Error.WriteLine("example: " + e.Message);
-			Console.Error.WriteLine("usage: dotnet run --project example -- [SCENE] [--data DIR] [--screen WxH] [--dpi N]");
+			Console.Error.WriteLine(Usage);
 			return 2;
 		}
 

@@ -143,7 +143,7 @@ public abstract class PlayerTest : IDisposable {
 	protected static PersistentScript1 Ps1 { get { return Find<PersistentScript1>("PersistentObject"); } }
 
 	protected static bool Drawn(string texture) {
-		return Host.GuiRecords.Any(r => r.Kind == "DrawTexture" && r.Name == texture);
+		return Draw(texture) != null;
 	}
 
 	protected static GuiRecord Draw(string texture) {

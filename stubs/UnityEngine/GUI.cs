@@ -95,11 +95,11 @@ namespace UnityEngine
 
 		public static void DrawTexture(Rect position, Texture image) { Record("DrawTexture", position, image, null); }
 
-		public static bool Button(Rect position, string text) { return DoButton(position, null, text); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return DoButton(position, null, text); }
-		static bool DoButton(Rect r, Texture image, string text)
+		public static bool Button(Rect position, string text) { return DoButton(position, text); }
+		public static bool Button(Rect position, string text, GUIStyle style) { return DoButton(position, text); }
+		static bool DoButton(Rect r, string text)
 		{
-			Record("Button", r, image, text);
+			Record("Button", r, null, text);
 			return TakeClick(r);
 		}
 

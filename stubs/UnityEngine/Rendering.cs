@@ -96,13 +96,7 @@ namespace UnityEngine
 			if (index < 0 || index >= m_positions.Length) { Debug.LogError("LineRenderer.SetPosition index out of bounds!"); return; }
 			m_positions[index] = position;
 		}
-		internal override Bounds LocalBounds()
-		{
-			if (m_positions.Length == 0) return new Bounds(Vector3.zero, Vector3.zero);
-			Bounds b = new Bounds(m_positions[0], Vector3.zero);
-			foreach (Vector3 p in m_positions) b.Encapsulate(p);
-			return b;
-		}
+		internal override Bounds LocalBounds() { return Bounds.Around(m_positions); }
 	}
 
 	public class Collider : Component
@@ -203,13 +197,7 @@ namespace UnityEngine
 			m_vertices = new Vector3[0]; m_uv = new Vector2[0]; m_triangles = new int[0]; m_bounds = new Bounds();
 		}
 
-		public void RecalculateBounds()
-		{
-			if (m_vertices.Length == 0) { m_bounds = new Bounds(); return; }
-			Bounds b = new Bounds(m_vertices[0], Vector3.zero);
-			foreach (Vector3 v in m_vertices) b.Encapsulate(v);
-			m_bounds = b;
-		}
+		public void RecalculateBounds() { m_bounds = Bounds.Around(m_vertices); }
 
 		public void RecalculateNormals() { }
 

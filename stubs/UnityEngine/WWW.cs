@@ -105,8 +105,7 @@ namespace UnityEngine
 			get
 			{
 				Texture2D t = new Texture2D(2, 2);
-				t.LoadImage(bytes);
-				t.name = FileName();
+				LoadImageIntoTexture(t);
 				return t;
 			}
 		}
