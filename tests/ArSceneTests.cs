@@ -166,6 +166,39 @@ public class ArSceneTests : PlayerTest {
 		NoExceptions();
 	}
 
+	// A set missing from the cache is left out of the load; a new load drops the sets loaded before,
+	// so each page keeps one trackable, turned once, with one handler.
+	[Fact]
+	public void ASetMissingFromTheCacheIsSkippedAndEachPageKeepsOneTrackable() {
+		LoadDatasets();
+		File.Delete(Cache("pattern_17_1.dat"));
+		Find<LoadDataSet>("Main_Camera").ActiveAllNewDataSet();
+		Run("wait 0.1");
+		Assert.Null(GameObject.Find("Trackable_page_5"));
+		foreach (string page in new[] { "page_1", "page_2", "page_3", "page_4" }) {
+			GameObject t = Host.Objects.Single(o => o.name == "Trackable_" + page);
+			Assert.Single(t.GetComponents<TrackableEventHandler>());
+			Assert.True(Vector3.Distance(new Vector3(0, 0, -1), t.transform.rotation * Vector3.up) < 0.001f, page);
+		}
+		// The scene loaded again (as from the menu) loads the same sets in its LoadDataSet's Start.
+		Application.LoadLevel("main_test_1");
+		Run("wait 0.1");
+		Assert.Null(GameObject.Find("Trackable_page_5"));
+		Assert.Single(Host.Objects, o => o.name == "Trackable_page_1");
+		NoExceptions();
+	}
+
+	// The timed progress bar fills in steps: a second into four, it is partly full.
+	[Fact]
+	public void VirtualLoadProgressBarFillsGradually() {
+		Start("main_test_1");
+		GuiCamera.depth = 10;
+		Progress.ShowVirtualLoadProgressBar(4);
+		Run("wait 1");
+		float empty = ProgressBar.ResizeGUI(new Rect(-Progress.w1, Progress.y2, 582, 90), "cc").x;
+		Assert.InRange(Draw("full_box").Rect.x, Draw("empty_box1").Rect.x + 1, empty - 1);
+	}
+
 	[Fact]
 	public void DatasetDownloadCancelTakesTheProgressScreenDown() {
 		Settings("300\nfalse\n");
@@ -199,6 +232,48 @@ public class ArSceneTests : PlayerTest {
 		Assert.False(Ps1.Main_Camera_Above);
 		Assert.False(Find<Interface_1>("Main_Camera").touched);
 		Assert.False(HasTrackables);
+	}
+
+	// Magazine slot 2 lists no pattern set: its main set downloads alone, and later loads offline.
+	[Fact]
+	public void ListsWithoutAPatternSetDownloadAndLoadOffline() {
+		LoadDatasets();
+		Ps1.StartCoroutine(Ps1.LoadDownloadDatasetList(2));
+		Run("wait 0.5");
+		Assert.NotNull(GameObject.Find("Trackable_page_1"));
+		Assert.Null(GameObject.Find("Trackable_page_5"));
+		Offline();
+		Ps1.StartCoroutine(Ps1.LoadDownloadDatasetList(2));
+		Run("wait 0.5");
+		Assert.Equal("offlineMode", Ps1.popUpState);
+		Assert.NotNull(GameObject.Find("Trackable_page_2"));
+		NoExceptions();
+	}
+
+	// Slot 1's lists are empty on the server: the cached lists stay and are loaded.
+	[Fact]
+	public void EmptyListsOnTheServerKeepTheCachedListsInUse() {
+		LoadDatasets();
+		File.Copy(Path.Combine(Dir, "DSJ0.DSJ"), Path.Combine(Dir, "DSJ1.DSJ"));
+		File.Copy(Path.Combine(Dir, "PDSJ0.PDSJ"), Path.Combine(Dir, "PDSJ1.PDSJ"));
+		Ps1.StartCoroutine(Ps1.LoadDownloadDatasetList(1));
+		Run("wait 0.5");
+		Assert.Equal(File.ReadAllText(Path.Combine(Dir, "DSJ0.DSJ")), File.ReadAllText(Path.Combine(Dir, "DSJ1.DSJ")));
+		Assert.Null(Ps1.popUpState);
+		Assert.NotNull(GameObject.Find("Trackable_page_5"));
+		NoExceptions();
+	}
+
+	// Slot 3 lists a new pattern set (ds_17_2 version 2) before the cached pattern_17: it is
+	// downloaded, not looked for in the cache.
+	[Fact]
+	public void AnUncachedPatternSetBeforeACachedOneIsDownloaded() {
+		LoadDatasets();
+		Ps1.StartCoroutine(Ps1.LoadDownloadDatasetList(3));
+		Run("wait 0.5");
+		Assert.True(File.Exists(Cache("ds_17_2_2.dat")));
+		Assert.Null(Ps1.popUpState);
+		NoExceptions();
 	}
 
 	[Fact]

@@ -124,10 +124,13 @@ public class BenchTests : PlayerTest {
 	[Fact]
 	public void SlideShowTapPausesAndTapAgainResumes() {
 		StartBench();
-		Run("add ss SlideShowTest", "wait 1", "click 720 400", "wait 4");
-		Assert.Equal("texTmp_0", ShownSlide());
-		Run("click 720 400", "wait 0.6");
+		// A tap elsewhere leaves it playing.
+		Run("add ss SlideShowTest", "wait 1", "click 100 700", "wait 2.5");
 		Assert.Equal("texTmp_1", ShownSlide());
+		Run("click 720 400", "wait 4");
+		Assert.Equal("texTmp_1", ShownSlide());
+		Run("click 720 400", "wait 0.6");
+		Assert.Equal("texTmp_2", ShownSlide());
 		NoExceptions();
 	}
 
@@ -179,6 +182,8 @@ public class BenchTests : PlayerTest {
 		Run("add tb test_bench_sound", "wait 0.02");
 		AudioSource a = Find<AudioSource>("sound_box_0_bg");
 		Assert.False(a.isPlaying);
+		// The hidden pause button under the play button takes no click.
+		Assert.False(GameObject.Find("sound_box_0_pause").collider.enabled);
 		Run("click 504 400", "wait 1");
 		Assert.True(a.isPlaying);
 		Assert.True(Find<sound_assistant_var>("sound_box_0_bg").play_flag);
@@ -338,8 +343,9 @@ public class BenchTests : PlayerTest {
 	[Fact]
 	public void PrintTouchedNamePrintsTheTouchedObject() {
 		StartBench();
-		Run("add picked printTouchedName", "click 640 400");
+		Run("add picked printTouchedName", "click 640 400", "click 100 100");
 		Assert.Contains("*******  picked", Out);
+		NoExceptions();
 	}
 
 	[Theory]

@@ -94,18 +94,28 @@ public class MenuTests : PlayerTest {
 		NoExceptions();
 	}
 
+	// The menu then shows again and a new tap (online) fetches the set and its pattern set once.
 	[Fact]
-	public void FailedDownloadShowsError1AndStaysInTheMenu() {
+	public void FailedDownloadShowsError1AndTheMenuTakesANewTap() {
+		Settings("300\ntrue\n");
 		Start("menu");
 		Run("wait 0.1");
 		Offline();
 		Click(Entries[0].Rect);
 		Run("wait 0.1");
-		Assert.Equal("has_error_1_no_internet", Find<ProgressBar>("Main_Camera").state);
+		ProgressBar progress = Find<ProgressBar>("Main_Camera");
+		Assert.Equal("has_error_1_no_internet", progress.state);
 		Assert.True(Drawn("error_1_no_internet_text"));
 		Assert.Equal(10, Find<Camera>("Main_Camera").depth);
 		Assert.NotNull(Menu);
 		Assert.False(File.Exists(Cache("ds_17_1_1.dat")));
+		Click(ProgressBar.ResizeGUI(new Rect(progress.x_OK, progress.y_OK, 120, 60), "cc"));
+		Assert.Equal(-10, Find<Camera>("Main_Camera").depth);
+		Online();
+		Click(Entries[0].Rect);
+		Run("wait 0.5");
+		Assert.NotNull(GameObject.Find("CameraContainer"));
+		Assert.Equal(new[] { "ds_17_1", "pattern_17" }, Ps1.DataSetID.OrderBy(id => id));
 		NoExceptions();
 	}
 }

@@ -31,14 +31,19 @@ public class PageTests : PlayerTest {
 
 	// Where a world point is on the screen (pixels from the top left) for the main camera, which
 	// looks along +z.
-	static void Tap(string objectName) {
+	static Vector2 OnScreen(string objectName) {
 		Vector3 w = GameObject.Find(objectName).transform.position;
 		Camera cam = Camera.main;
 		Vector3 c = cam.transform.position;
 		float halfH = (w.z - c.z) * (float)Math.Tan(cam.fieldOfView * Math.PI / 360);
 		float x = Screen.width / 2f + (w.x - c.x) / (halfH * Screen.width / Screen.height) * Screen.width / 2f;
 		float y = Screen.height / 2f - (w.y - c.y) / halfH * Screen.height / 2f;
-		Run(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", x, y));
+		return new Vector2(x, y);
+	}
+
+	static void Tap(string objectName) {
+		Vector2 p = OnScreen(objectName);
+		Run(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", p.x, p.y));
 	}
 
 	static string Shaped(string text) {
@@ -171,6 +176,10 @@ public class PageTests : PlayerTest {
 		Assert.Equal(0, pct.renderer.material.color.a, 3);
 		Assert.Equal(new Vector2(-0.09f, 0.09f), Round(GameObject.Find("pct_1").transform.position));
 		Assert.Equal(1, GameObject.Find("pct_1").renderer.material.color.a, 3);
+		// Its out-phase over, the picture no longer shows or takes a tap.
+		Run("wait 0.5");
+		Assert.False(pct.renderer.enabled);
+		Assert.False(pct.collider.enabled);
 	}
 
 	static Vector2 Round(Vector3 v) { return new Vector2((float)Math.Round(v.x, 3), (float)Math.Round(v.y, 3)); }
@@ -209,6 +218,27 @@ public class PageTests : PlayerTest {
 		Assert.True(clone.renderer.enabled);
 		Assert.Null(GameObject.Find("CameraContainer"));
 		NoExceptions();
+	}
+
+	// A model with the moving effect but no move-in stands at X + f[4]; one with a fade-in flag but
+	// no moving effect stays opaque.
+	[Fact]
+	public void Model3DWithoutMoveInStandsAtItsPlaceAndWithoutMovingEffectStaysOpaque() {
+		StartBench();
+		Model3D placed = Model(1, 1, 0);
+		Assert.Equal(20, placed.middle_parent1.transform.localPosition.x, 3);
+		Model3D opaque = Model(2, 0, 1);
+		Run("wait 1");
+		Assert.Equal(1, opaque.model_3d.renderer.material.color.a, 3);
+	}
+
+	static Model3D Model(int num, float moving, float fadeIn) {
+		float[] f = new float[46];
+		f[4] = 20;
+		f[11] = moving;
+		f[15] = fadeIn;
+		return new Model3D(num, 0, 0, 0, 1, 1, num, GameObject.CreatePrimitive(PrimitiveType.Cube), new Texture2D[7], f,
+			new[] { "", "", "", "", "", "", "" }, new int[0], new GameObject("page"), 100, new Vector2(1, 1), "cube");
 	}
 
 	// The picture t[0] goes on the model itself; the box collider around it is only a tap target.
@@ -250,7 +280,28 @@ public class PageTests : PlayerTest {
 		Assert.True(a.isPlaying);
 		Assert.Equal("pause", Tex("sound_box_8_play_pause"));
 		Assert.True(Find<AudioSource>("sound_box_without_timebar_9").loop);
+		// A touch that starts on the bar and ends off it seeks nothing; the hand goes on following.
+		Vector2 bar = OnScreen("sound_box_8_touchListener");
+		Run(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {0} {2}", bar.x, bar.y, bar.y - 150), "wait 0.2");
+		Assert.True(a.isPlaying);
+		Assert.Equal(a.time / a.clip.length - 0.5f, GameObject.Find("sound_box_8_hand").transform.localPosition.x, 1);
 		NoExceptions();
+	}
+
+	// Every part of a sound box draws before every part of the one a level above.
+	[Fact]
+	public void SoundBoxesOnAdjacentLevelsKeepApartInDrawOrder() {
+		StartBench();
+		GameObject page = new GameObject("page");
+		AudioClip clip = AudioClip.Create("c", 8000, 1, 8000, false, false);
+		int[][] queues = new int[2][];
+		for (int level = 0; level < 2; level++) {
+			float[] f = new float[46];
+			f[2] = 40; f[3] = 6; f[39] = 1;
+			new sound_box(level, 0, 0, 0, 0, 0, level, clip, f, new string[7], new int[0], page);
+			queues[level] = page.GetComponentsInChildren<Renderer>().Where(r => r.name.StartsWith("sound_box_" + level + "_")).Select(r => r.material.renderQueue).ToArray();
+		}
+		Assert.True(queues[0].Max() < queues[1].Min(), string.Join(",", queues[0]) + " / " + string.Join(",", queues[1]));
 	}
 
 	[Fact]
@@ -273,11 +324,16 @@ public class PageTests : PlayerTest {
 	[Fact]
 	public void MasksLeaveOnlyTheirWindowOpenInFrontOfThePage() {
 		BuildPage1();
-		// Mask 12: a 100 x 100 window (0.3 x 0.3 here) at the page centre.
+		// Mask 12: a 100 x 100 window (0.3 x 0.3 here) at the page centre, its corners covered too.
 		Assert.Equal(-0.15, GameObject.Find("mask_0_12").renderer.bounds.max.x, 3);
 		Assert.Equal(0.15, GameObject.Find("mask_2_12").renderer.bounds.min.x, 3);
 		Assert.Equal(-0.15, GameObject.Find("mask_1_12").renderer.bounds.max.y, 3);
 		Assert.Equal(0.15, GameObject.Find("mask_3_12").renderer.bounds.min.y, 3);
+		Assert.Equal(GameObject.Find("mask_1_12").renderer.bounds.min.y, GameObject.Find("mask_0_12").renderer.bounds.min.y, 3);
+		Assert.Equal(GameObject.Find("mask_3_12").renderer.bounds.max.y, GameObject.Find("mask_2_12").renderer.bounds.max.y, 3);
+		// Mask 13 (X = 10): its frame stays centred on its turned parent.
+		Vector3 left = GameObject.Find("mask_0_13").transform.position, right = GameObject.Find("mask_2_13").transform.position;
+		Assert.Equal(GameObject.Find("mask_parent_13").transform.position.x, (left.x + right.x) / 2, 4);
 		float front = GameObject.Find("mask_0_12").transform.position.z;
 		Assert.True(front < GameObject.Find("txt_16").transform.position.z);
 	}

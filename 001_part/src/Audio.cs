@@ -54,9 +54,9 @@ public class Audio{
 				ad.volume			= 1f;
 				ad.rolloffMode		= AudioRolloffMode.Linear;
 				ad.maxDistance		= 30000f;
-				// Start delay is in samples: frequency times f[3] seconds, e.g. 44100 Hz × 2 =
-				// 88200.
-				ad.Play((ulong)(ad.audio.clip.frequency * f[3]));
+				// Start delay is in samples at the 44.1 kHz reference, whatever the clip's rate:
+				// f[3] = 2 seconds gives 88200.
+				ad.Play((ulong)(44100 * f[3]));
 				// Flags are floats tested around 1, so 1 means on and anything outside 0.5–1.5
 				// means off.
 				if(f[1] > 0.5f && f[1] < 1.5f)
@@ -84,7 +84,7 @@ public class Audio{
 				// button.
 				if(f[0] > 0.5f && f[0] < 1.5f)
 				{
-					ad.Play((ulong)(ad.audio.clip.frequency * f[3]));
+					ad.Play((ulong)(44100 * f[3]));
 					GTC.play_flag = true;
 				}
 				else

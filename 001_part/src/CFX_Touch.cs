@@ -146,7 +146,8 @@ public class CFX_Touch : MonoBehaviour {
 		GUI.EndGroup();
 		
 		// Play toggles auto-rotation. StopAllCoroutines cancels any pending wait, so turning
-		// rotation off stops the next advance, and turning it on starts one right away.
+		// rotation off stops the next advance, and turning it on starts one right away (or a new
+		// wait, while a slide is still moving).
 		if( GUI.Button(ResizeGUI( new Rect(0, -670, 140, 100 ), "cc" ), "play" ))
 		{
 			rotating=!rotating;
@@ -154,6 +155,10 @@ public class CFX_Touch : MonoBehaviour {
 			if(rotating==true  && !is_moving)
 			{
 				goNext();
+			}
+			else if(rotating)
+			{
+				StartCoroutine(wait());
 			}
 		}
 		

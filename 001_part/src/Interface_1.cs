@@ -97,7 +97,7 @@ public class Interface_1 : MonoBehaviour
 	
 	//Scrollable thing to adding magzine
 	public GUISkin minetia_style;
-	float k = Screen.height * 80f / 800f;
+	float k;
 	public int scroll_move = -60;
 	public int scroll_begin = -60;
 	public int scroll_end = 200;
@@ -160,6 +160,7 @@ public class Interface_1 : MonoBehaviour
 
 	void Start () {
 		
+		k = Screen.height * 80f / 800f;
 		DataSetIsCloud = false;
 		ps1 =  GameObject.Find ("PersistentObject").GetComponent<PersistentScript1> ();
 		
@@ -287,8 +288,10 @@ public class Interface_1 : MonoBehaviour
 					int mainDataSetDownloadNumber = 0;
 					// check the numbers of trackable
 					trackableNumber = 0;
-					string[] s2 = www_pattern_dataset_xml.text.Split("<".ToCharArray());
-					trackableNumber = s2.Length - 6;
+					if (ps1.layer_size2 > 0) {
+						string[] s2 = www_pattern_dataset_xml.text.Split("<".ToCharArray());
+						trackableNumber = s2.Length - 6;
+					}
 
 					for(int i = 0; i< www_main_dataset_xml.Length ; i++){
 						string[] s1 = www_main_dataset_xml[i].text.Split("<".ToCharArray());
@@ -302,7 +305,8 @@ public class Interface_1 : MonoBehaviour
 
 
 
-					//Download Multi Pattern
+					//Download Multi Pattern (none when the pattern list is empty)
+					if (ps1.layer_size2 > 0) {
 					UnityEngine.MonoBehaviour.print("Pattern DataSet Downloading ...");
 
 
@@ -327,6 +331,7 @@ public class Interface_1 : MonoBehaviour
 						ther_is_error_2 = true;
 						GetComponent<ProgressBar>().ShowErrore1("data_set_download_id");
 						UnityEngine.MonoBehaviour.print("# ERROR : we have error, wwwDataSetDat.error: " + wwwDataSetDat.error + " , wwwDataSetXML.error: " + wwwDataSetXML.error );
+					}
 					}
 
 

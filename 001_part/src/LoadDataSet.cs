@@ -57,7 +57,7 @@ public class LoadDataSet : MonoBehaviour {
 					mDataset.Add(null);
 					mLoadedArray.Add(false);
 
-					print("externalPath[" +i+"]: "+externalPath[i]);
+					print("externalPath[" +i+"]: "+externalPath[externalPath.Count-1]);
 
 				}else{
 					print("# ERROR: file in address: "+ Path.Combine(CacheFolderPath,ps1.DataSetID[i]+"_"+
@@ -79,9 +79,9 @@ public class LoadDataSet : MonoBehaviour {
 			// single frame.
 			if (QCARRuntimeUtilities.IsQCAREnabled() && !mLoaded){
 
-				// The loop runs over ps1.DataSetID.Count rather than the list sizes, so it relies
-				// on every listed set having been found in the cache.
-				for(int i = 0 ; i < ps1.DataSetID.Count ; i++){
+				// The loop runs over the queued paths, which leave out the sets missing from the
+				// cache.
+				for(int i = 0 ; i < externalPath.Count ; i++){
 
 					// A slot already holding a DataSet is reused on a later retry instead of a new
 					// one being created.
@@ -112,7 +112,7 @@ public class LoadDataSet : MonoBehaviour {
 				// Loading is done only when every flag is true; a single failure leaves mLoaded
 				// false, so the whole pass runs again next frame.
 				mLoaded = true;
-				for(int i = 0 ; i < ps1.DataSetID.Count ; i++){
+				for(int i = 0 ; i < externalPath.Count ; i++){
 				if(!mLoadedArray[i]){
 						print("mLoaded = false;");
 						mLoaded = false;
@@ -153,11 +153,17 @@ public class LoadDataSet : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Rebuilds the queue from the current ID and version lists, in the same way as Start, and asks
-	/// Update to load it.
+	/// Drops the sets loaded before (and their trackables), rebuilds the queue from the current ID
+	/// and version lists, in the same way as Start, and asks Update to load it.
 	/// </summary>
 	public void ActiveAllNewDataSet(){
 
+		foreach(DataSet ds in mDataset){
+			if(ds != null){
+				tracker.DeactivateDataSet(ds);
+				tracker.DestroyDataSet(ds, true);
+			}
+		}
 mDataset.Clear(); 
 		mLoadedArray.Clear();
 		externalPath.Clear();
@@ -171,7 +177,7 @@ mDataset.Clear();
 				mDataset.Add(null);
 				mLoadedArray.Add(false);
 				
-				print("externalPath[" +i+"]: "+externalPath[i]);
+				print("externalPath[" +i+"]: "+externalPath[externalPath.Count-1]);
 				
 			}else{
 				print("# ERROR: file in address: "+ Path.Combine(CacheFolderPath,ps1.DataSetID[i]+"_"+

@@ -50,10 +50,11 @@ public class Mask
 		// half-widths f[0] or half-heights f[1].
 		float[] 	delta_mask_center_position_x = new float[]	{f[2] - 2 * f[0],  f[2], f[2] + 2 * f[0],   f[2]};
 		float[] 	delta_mask_center_position_y = new float[]	{f[3], f[3] + 2 * f[1],  f[3], f[3] -2 * f[1]};
-		// Side cubes are three units wide and two tall, top and bottom the reverse, so their
-		// corners overlap; e.g. f[0]=1 gives widths 3 and 2.
-		float[] 	delta_scale_x = new float[]		{f[0] * 3,	f[0] * 2,	f[0] * 3,	f[0] * 2};
-		float[] 	delta_scale_y = new float[]		{f[1] * 2,	f[1] * 3,	f[1] * 2,	f[1] * 3};
+		// Side cubes are two half-widths wide and six half-heights tall, top and bottom the
+		// reverse, so each ends at the opening's edge and their corners overlap; e.g. f[0]=1
+		// gives widths 2 and 6.
+		float[] 	delta_scale_x = new float[]		{f[0] * 2,	f[0] * 6,	f[0] * 2,	f[0] * 6};
+		float[] 	delta_scale_y = new float[]		{f[1] * 6,	f[1] * 2,	f[1] * 6,	f[1] * 2};
 		float		scale_z = delta_z * 2;
 		float		local_position_z = Z + delta_z;
 		
@@ -78,13 +79,13 @@ public class Mask
 		{
 			mask_cube[j] = GameObject.CreatePrimitive(PrimitiveType.Cube);
 			mask_cube[j].name = "mask_" + j.ToString() + "_" + num.ToString();
-			// Cubes are placed under MAIN_PARENT first so their local positions match the parent's
-			// frame before being moved under mask_parent.
+			// Cubes are placed under MAIN_PARENT first, with the same X, Y offset as mask_parent, so
+			// their local positions match the parent's frame before being moved under mask_parent.
 			mask_cube[j].transform.parent = MAIN_PARENT.transform; 
 			
 			mask_cube[j].transform.localPosition = new Vector3(
-				delta_mask_center_position_x[j],
-				delta_mask_center_position_y[j],
+				X + delta_mask_center_position_x[j],
+				Y + delta_mask_center_position_y[j],
 				local_position_z
 				);
 			mask_cube[j].transform.localScale = new Vector3

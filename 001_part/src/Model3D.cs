@@ -111,10 +111,8 @@ public class Model3D
         middle_parent1.transform.parent = MAIN_PARENT.transform;
 		
 		// Flags are floats, read as on only inside (0.5, 1.5); 0 and 2 both count as off.
-		if(f[11] >.5 && f[11] < 1.5)
+		if(f[11] >.5 && f[11] < 1.5 && f[13] >.5 && f[13] < 1.5)
         {
-			if(f[13] >.5 && f[13] < 1.5)
-			{
 				// The move-in starts 1.6 widths to the right (W = 0.2 gives X + 0.32) and ignores
 				// f[4]. The item stays hidden until MovingStarted re-enables it when the tween
 				// begins.
@@ -128,12 +126,10 @@ public class Model3D
 				foreach (Collider middle_parent1_collider1 in middle_parent1_colliders) {
 					middle_parent1_collider1.enabled = false;
 				}
-			}
 		  }
 		  else
 			 {
-           	// Reached only when f[11] is off. With f[11] on but f[13] off, no local position is
-           	// set at all.
+           	// Without a move-in the item starts at its place.
            	middle_parent1.transform.localPosition = new Vector3(X + f[4],Y + f[5], Z);
         	}
 		
@@ -228,7 +224,8 @@ public class Model3D
 				model_3d.renderer.material.mainTexture = texture[0];
 			}
 			// renderer.material gives this object its own material instance. Alpha is forced to 1,
-			// or to 0 when fade-in is on, so FadeTo in tween_1 starts from transparent.
+			// or to 0 when fade-in is on under the moving effect, so FadeTo in tween_1 starts from
+			// transparent.
 			Color  temp_color = model_3d.renderer.material.color;
             model_3d.renderer.material.color = new Color(
                                         temp_color.r,
@@ -236,7 +233,7 @@ public class Model3D
         								temp_color.b,
                                         1);
             
-            if(f[15] >.5 && f[15] < 1.5)//Final Alpha opacity
+            if(f[11] >.5 && f[11] < 1.5 && f[15] >.5 && f[15] < 1.5)//Final Alpha opacity
             {
                     model_3d.renderer.material.color = new Color(
                                                 temp_color.r,
@@ -268,7 +265,7 @@ public class Model3D
         								temp_color.b,
                                         1);
             
-            if(f[15] >.5 && f[15] < 1.5)//Final Alpha opacity
+            if(f[11] >.5 && f[11] < 1.5 && f[15] >.5 && f[15] < 1.5)//Final Alpha opacity
             {
                     child.renderer.material.color = new Color(
                                                 temp_color.r,
@@ -429,7 +426,7 @@ public class Model3D
 	                                                    "time", f[20], 
 	                                                    "easetype", TranslateEase(s[1]), 
 	                                                    "oncomplete", "MovingFinished",
-	                                                    "oncompletetarget", model_3d
+	                                                    "oncompletetarget", middle_parent1
 														));
 				}
 				else{
@@ -440,7 +437,7 @@ public class Model3D
 	                                                    "time", f[20], 
 	                                                    "easetype", TranslateEase(s[1]), 
 	                                                    "oncomplete", "MovingFinished",
-	                                                    "oncompletetarget", model_3d
+	                                                    "oncompletetarget", middle_parent1
 														));
 			    }
 				}

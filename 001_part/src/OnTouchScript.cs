@@ -125,9 +125,9 @@ public class OnTouchScript : MonoBehaviour
 			ray = Camera.main.ScreenPointToRay (v);
 
 			if (Physics.Raycast (ray, out hit, 5000f)) {
-				// delta_x_for_up is updated only when y also changed. This keeps the last real
+				// delta_x_for_up is updated only when x changed. This keeps the last real
 				// sideways motion when the finger stops before release.
-				if (hit.point.y != prev_y) {
+				if (hit.point.x != prev_x) {
 					delta_x_for_up = hit.point.x - prev_x;
 				}
 				

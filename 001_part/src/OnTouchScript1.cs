@@ -96,9 +96,9 @@ public class OnTouchScript1 : MonoBehaviour {
 			touched_listener = true;
         	ray = Camera.main.ScreenPointToRay(new Vector3(EasyTouch.GetFingerPosition(0).x,EasyTouch.GetFingerPosition(0).y,0));	
 			if (Physics.Raycast (ray, out hit, 5000)){
-				// delta_x_for_up updates only when y also changed, so a final frame that is still
-				// does not wipe out the swipe direction used on release.
-				if(hit.point.y != prev_y){
+				// delta_x_for_up updates only when x changed, so a final frame that is still does
+				// not wipe out the swipe direction used on release.
+				if(hit.point.x != prev_x){
 					delta_x_for_up = hit.point.x - prev_x;
 				}
 				delta_x = hit.point.x - prev_x;
@@ -137,8 +137,9 @@ public class OnTouchScript1 : MonoBehaviour {
     }
 	
 	public void On_TouchUp (Gesture gesture ) {
-		// A tap, with no drag and no animation running, toggles play/pause; resuming moves on
-		// straight away in the last direction.
+		// Only a touch released on this slideshow counts. A tap, with no drag and no animation
+		// running, toggles play/pause; resuming moves on straight away in the last direction.
+		if( gesture.pickObject != gameObject ) return;
 		rotating = prev_rotating;
 		if(!move_finger && !is_moving){
 			rotating = !rotating;

@@ -76,9 +76,9 @@ public class Pct
         // layer: _z = 0 gives z = 1 and a depth of 0.02.
         pct_cube.GetComponent<BoxCollider>().size = new Vector3(1f,1f,z*20/1000f);
 
-        // Higher layers get later queues and draw after lower ones: _z = 0 gives queue 3, _z = 1
-        // gives 5.
-        pct_cube.renderer.material.renderQueue = z*2+1;
+        // Higher layers get later queues and draw after lower ones, five slots a layer (a sound
+        // box needs five): _z = 0 gives queue 6, _z = 1 gives 11.
+        pct_cube.renderer.material.renderQueue = z*5+1;
 
         // Turns by -f[10], the opposite sign to the Model3D spin.
         pct_cube.transform.Rotate(0f, 0f, -1f * f[10]);
@@ -100,15 +100,15 @@ public class Pct
 
 
 
-            // Alpha is forced to 1, or to 0 when fade-in is on, so the fade-in starts from
-            // transparent.
+            // Alpha is forced to 1, or to 0 when fade-in is on under the moving effect, so the
+            // fade-in starts from transparent.
             Color alpha_tempColor = pct_cube.renderer.material.color;
             pct_cube.renderer.material.color = new Color(
                                         alpha_tempColor.r,
     								    alpha_tempColor.g,
     								    alpha_tempColor.b,
                                         1);
-            if(f[15] >.5 && f[15] < 1.5)//Final Alpha opacity
+            if(f[11] >.5 && f[11] < 1.5 && f[15] >.5 && f[15] < 1.5)//Final Alpha opacity
             {
                     pct_cube.renderer.material.color = new Color(
                                                 alpha_tempColor.r,
@@ -148,6 +148,9 @@ public class Pct
                                         MenuElement);
             }
         
+        // The out-tweens send MovingFinished to the cube's own components; this one then hides
+        // the picture and its collider, as it does for a model.
+        pct_cube.AddComponent<Model3DItweenGmoTarget>();
         tween_1();
         tween_2();
     }

@@ -169,10 +169,6 @@ public class PersistentScript1 : MonoBehaviour
 			if(www_dataset_list[currentMagazine].error == null && www_pattern_dataset_list[_current].error == null)
 			{
 				print ("#1 currentMagazine: " + currentMagazine);
-				// Caches both lists under the slot index, not the magazine ID, so LoadOfflineData
-				// can read them back by index.
-				File.WriteAllBytes(Application.persistentDataPath+"/DSJ"+currentMagazine+".DSJ", www_dataset_list[currentMagazine].bytes);
-				File.WriteAllBytes(Application.persistentDataPath+"/PDSJ"+currentMagazine+".PDSJ", www_pattern_dataset_list[currentMagazine].bytes);
 
 				FindObjectOfType<Interface_1>().DisableInternetAccessIcon();
 			  	JSONInStream inStream = new JSONInStream (www_dataset_list[currentMagazine].text);
@@ -182,8 +178,8 @@ public class PersistentScript1 : MonoBehaviour
 			  	inStream2.Content("layer_size", out layer_size2);
 
 
-			    // Empty lists on both sides mean nothing new is on the server, so the cache is
-			    // used while online.
+			    // Empty lists on both sides mean nothing new is on the server, so the cache (left
+			    // as it was) is used while online.
 			    if (layer_size == 0 && layer_size2 == 0) {
 					print("layer_size of DatasetList Json (Pattern and NonPattern) is 0");
 					StartCoroutine(LoadOfflineData(currentMagazine, true));
@@ -192,6 +188,10 @@ public class PersistentScript1 : MonoBehaviour
 			    }
 			    else 
 			    {
+					// Caches both lists under the slot index, not the magazine ID, so LoadOfflineData
+					// can read them back by index.
+					File.WriteAllBytes(Application.persistentDataPath+"/DSJ"+currentMagazine+".DSJ", www_dataset_list[currentMagazine].bytes);
+					File.WriteAllBytes(Application.persistentDataPath+"/PDSJ"+currentMagazine+".PDSJ", www_pattern_dataset_list[currentMagazine].bytes);
 				   
 					layer.Clear();
 					layer2.Clear();
@@ -282,13 +282,13 @@ public class PersistentScript1 : MonoBehaviour
 				    for(int i = 0; i < layer_size2 ; i++) 
 				    {
 
-				      	// Only the last pattern layer decides the final flag value. Every missing
-				      	// layer is queued by index for download.
+				      	// The flag stays true only while every pattern layer so far is cached. Every
+				      	// missing layer is queued by index for download.
 				      	if(IsInCacheFolder(layer2[i][2] + "_" + layer2[i][1])
 				      	 		&& File.Exists( Path.Combine(CacheFolderPath,  layer2[i][2] + "_" + layer2[i][1] + ".dat")) 
 				      	 		&& File.Exists(Path.Combine(CacheFolderPath,  layer2[i][2] + "_" + layer2[i][1] + ".xml")))
 				      	{
-					  		if(hasNewMainDataSetInCache) {
+					  		if(hasNewMainDataSetInCache && (i == 0 || hasNewMainAndPatternDatasetInCache)) {
 						  		hasNewMainAndPatternDatasetInCache = true;
 					  		}
 					  		else { 
@@ -532,7 +532,7 @@ public class PersistentScript1 : MonoBehaviour
 					// per file. The main datasets are then counted in list order, and each one is
 					// kept only while the running total stays at or below 30.
 					string[] yyy = www_pattern_dataset_xml.text.Split ("<" .ToCharArray ());
-					trackableNumber = yyy.Length - 6;
+					trackableNumber = layer_size2 > 0 ? yyy.Length - 6 : 0;
 					for (int i = 0; i < www_main_dataset_xml.Length; i++) {
 						string[] rrr = www_main_dataset_xml [i].text.Split ("<" .ToCharArray ());
 						trackableNumber += rrr.Length - 6;
@@ -545,8 +545,10 @@ public class PersistentScript1 : MonoBehaviour
 					print("### trackableNumber in this scene: " + trackableNumber);
 					
 					
-					// Pattern layer 0 is indexed here whether or not layer_size2 is 0.
-					if (File.Exists (Application.persistentDataPath + "/CacheJasonContent/" + layer2 [0] [2] + "_" + layer2 [0] [1] + ".xml") 
+					// Pattern layer 0, when there is one, is added first.
+					if (layer_size2 <= 0) {
+					}
+					else if (File.Exists (Application.persistentDataPath + "/CacheJasonContent/" + layer2 [0] [2] + "_" + layer2 [0] [1] + ".xml") 
 						&& File.Exists (Application.persistentDataPath + "/CacheJasonContent/" + layer2 [0] [2] + "_" + layer2 [0] [1] + ".dat")) 
 					{
 					

@@ -23,7 +23,7 @@ public class ProgressBar : MonoBehaviour
 	WWW WWW_normal_download, www_standard_multi;
 
 	GameObject itween_container;
-	int x_new;
+	float x_new;
 	bool prev_audio_gui_is_enable;
 
 	PersistentScript1 ps1;
@@ -599,7 +599,7 @@ public class ProgressBar : MonoBehaviour
 	/// <summary>
 	/// iTween calls this by name through "onupdate", so renaming it breaks both tweens.
 	/// </summary>
-	void tweenOnUpdateCallBack( int newValue ){
+	void tweenOnUpdateCallBack( float newValue ){
 		x_new = newValue;
 	}
 

@@ -56,7 +56,7 @@ public class ScrollMenu : MonoBehaviour {
 	/// <summary>
 	/// Scroll gain scales with screen height; at a height of 800 it is 80.
 	/// </summary>
-	float k = Screen.height*80f/800f;//نسبت پیکسل به اینچ در سیستم عامل اندروید
+	float k;//نسبت پیکسل به اینچ در سیستم عامل اندروید
 
 	List<int> patternIndexForDownload = new List<int>();
 	string renderStr; // string to be rendered
@@ -80,6 +80,7 @@ public class ScrollMenu : MonoBehaviour {
 	// Use this for initialization
 	PersistentScript1 ps1;
 	void Start () {
+		k = Screen.height*80f/800f;
 		ps1 = GameObject.Find("PersistentObject").GetComponent<PersistentScript1>();
 		RootFolderPath = Application.persistentDataPath;
 		CacheFolderPath = Path.Combine(RootFolderPath,"CacheJasonContent");
@@ -201,9 +202,10 @@ public class ScrollMenu : MonoBehaviour {
 
 							_touched = true;
 							// Each pattern set is either taken from the cache now or queued by
-							// index for download; the ids and versions come from the server, so
-							// IsCacheEntry is checked first to keep their paths inside the cache
-							// folder.
+							// index for download (a new queue each tap); the ids and versions come
+							// from the server, so IsCacheEntry is checked first to keep their paths
+							// inside the cache folder.
+							patternIndexForDownload.Clear();
 							for(int j = 0 ; j<  layer2.Count; j++){ 
 								if(IsCacheEntry(layer2[j][2], layer2[j][1]) && File.Exists(Path.Combine(CacheFolderPath,layer2[j][2]+"_"+layer2[j][1]+".dat"))){
 									print("####################################");
@@ -313,6 +315,9 @@ public class ScrollMenu : MonoBehaviour {
 			
 		} else {
 			ther_is_error = true;
+			// The menu shows again and takes a new tap.
+			_touched = false;
+			downloadProgressBarAbove = false;
 GetComponent<ProgressBar>().ShowErrore1("data_set_download_id");
 			print("we have error, wwwDataSetDat.error: " + wwwDataSetDat.error+", wwwDataSetXML.error: "+wwwDataSetXML.error);
 		} 
@@ -324,7 +329,7 @@ GetComponent<ProgressBar>().ShowErrore1("data_set_download_id");
 	}
 	/// <summary>
 	/// Step numbers start at 2 because the tapped set was step 1. Any failure keeps the scene from
-	/// loading, though _touched is still reset.
+	/// loading, though the menu shows again and takes a new tap.
 	/// </summary>
 	IEnumerator DownloadPatternDataSetAfterDownloadingNormalDataSet(int _dwnld_nmbr){
 
@@ -366,6 +371,8 @@ GetComponent<ProgressBar>().ShowErrore1("data_set_download_id");
 		if(!ther_is_error_2){
 			Application.LoadLevelAsync("main_test_1");
 			
+		}else{
+			downloadProgressBarAbove = false;
 		}
 
 	}

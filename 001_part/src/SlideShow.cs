@@ -183,9 +183,9 @@ public class SlideShow {
 					obj[2].renderer.material.shader = shader1;
 				}
 				
-				obj[0].renderer.material.renderQueue = z*2;
-				obj[1].renderer.material.renderQueue = z*2;
-				obj[2].renderer.material.renderQueue = z*2;
+				obj[0].renderer.material.renderQueue = z*5;
+				obj[1].renderer.material.renderQueue = z*5;
+				obj[2].renderer.material.renderQueue = z*5;
 				float deltaZ = Mathf.Abs(main1.deltaZ); 
 				obj[0].transform.localPosition = new Vector3(X+f[4], Y+f[5], Z);
 				obj[1].transform.localPosition = new Vector3(X+f[4], Y+f[5], Z);
@@ -254,8 +254,8 @@ public class SlideShow {
 				obj[1].renderer.material.color = new Color(meshColor2.r, meshColor2.g, meshColor2.b, 1);
 				
 				// A value near 1 (between 0.5 and 1.5) acts as a flag. Here it makes the slides
-				// start invisible so the entry fade can bring them in.
-				if (f[15] > 0.5 & f[15] < 1.5){
+				// start invisible so the entry fade (under f[11]) can bring them in.
+				if (f[11] > 0.5 & f[11] < 1.5 & f[15] > 0.5 & f[15] < 1.5){
 					obj[0].renderer.material.color = new Color(meshColor2.r, meshColor2.g, meshColor2.b, 0);
 					obj[1].renderer.material.color = new Color(meshColor2.r, meshColor2.g, meshColor2.b, 0);
 					obj[2].renderer.material.color = new Color(meshColor2.r, meshColor2.g, meshColor2.b, 0);

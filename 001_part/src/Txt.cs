@@ -57,7 +57,7 @@ public class Txt
 		}
 		text_mesh.anchor = TextAnchor.MiddleCenter;
 		text_mesh.text = string.Empty;
-		txt_obj.renderer.material.renderQueue = z * 2 + 1;
+		txt_obj.renderer.material.renderQueue = z * 5 + 1;
 
 		TextIsInUrl tiiu = txt_obj.AddComponent<TextIsInUrl>();
 		tiiu.id = iii[0];
@@ -88,7 +88,7 @@ public class Txt
 
 		Color alpha_tempColor = txt_obj.renderer.material.color;
 		txt_obj.renderer.material.color = new Color(alpha_tempColor.r, alpha_tempColor.g, alpha_tempColor.b, 1);
-		if (f[15] > .5 && f[15] < 1.5)
+		if (f[11] > .5 && f[11] < 1.5 && f[15] > .5 && f[15] < 1.5)
 		{
 			txt_obj.renderer.material.color = new Color(alpha_tempColor.r, alpha_tempColor.g, alpha_tempColor.b, 0);
 		}

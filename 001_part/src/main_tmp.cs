@@ -14,6 +14,7 @@ public class main_tmp : MonoBehaviour {
 		// here.
 		StreamReader sr =  new StreamReader(Application.dataPath+ "/jsn.txt");
 		string sr_text = sr.ReadToEnd();
+		sr.Close();
 		the_text = sr_text;
 		print(the_text);
 	}

@@ -46,8 +46,8 @@ public class printTouchedName : MonoBehaviour {
 	}
 	
 	public void On_TouchUp(Gesture gesture){ 
-		// pickObject is null when the touch hits no collider, so this line needs every released
-		// touch to land on an object.
-		print("*******  "+gesture.pickObject.name);
+		// pickObject is null when the touch hits no collider; such a touch prints nothing.
+		if(gesture.pickObject != null)
+			print("*******  "+gesture.pickObject.name);
 	}
 }

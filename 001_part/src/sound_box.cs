@@ -81,8 +81,8 @@ public class sound_box
 			ad.rolloffMode		= AudioRolloffMode.Linear;
 			ad.maxDistance		= 30000;
 			if(f[37] > 0.5f && f[37] < 1.5f){
-				// f[40] is the start delay in seconds, turned into samples.
-				ad.Play((ulong)(ad.audio.clip.frequency * f[40]));
+				// f[40] is the start delay in seconds, turned into samples at the 44.1 kHz reference.
+				ad.Play((ulong)(44100 * f[40]));
 			}
 			else{
 				ad.Stop();
@@ -105,9 +105,9 @@ public class sound_box
 				Sprite35 sprite2 = obj[i].AddComponent<Sprite35>();
 				sprite2.BuildSprite35();
 				obj[i].renderer.material.shader	= Shader.Find("Custom/newTransparentDiffuse");
-				// Each box gets its own band of two queue slots per level, plus a per-part offset
-				// so parts draw in a set order.
-				obj[i].renderer.material.renderQueue	= (z * 2 + Render_Queue[i]);
+				// Each box gets its own band of five queue slots per level, one for each per-part
+				// offset (0 to 4), so parts draw in a set order.
+				obj[i].renderer.material.renderQueue	= (z * 5 + Render_Queue[i]);
 				
 				// Only the play button and the touch strip keep colliders for touch picking; the
 				// collider depth grows with level.
@@ -165,7 +165,7 @@ public class sound_box
 			ad.rolloffMode		= AudioRolloffMode.Linear;
 			ad.maxDistance		= 30000;
 			if(f[37] > 0.5f && f[37] < 1.5f){
-				ad.Play((ulong)(ad.audio.clip.frequency * f[40]));
+				ad.Play((ulong)(44100 * f[40]));
 			}
 			else{
 				ad.Stop();

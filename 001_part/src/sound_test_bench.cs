@@ -23,7 +23,7 @@ public class sound_test_bench : MonoBehaviour {
 		ad.volume			= 1;
 		ad.rolloffMode		= AudioRolloffMode.Linear;
 		ad.maxDistance		= 10000;
-		ad.Play((ulong)(ac.frequency * f[0]));
+		ad.Play((ulong)(44100 * f[0]));
 		
 		// A zero-to-zero tween used only as a timer: after f[1] seconds MovingFinished stops the
 		// clip.

@@ -60,7 +60,7 @@ public class test_bench_sound : MonoBehaviour
 		obj[0].transform.position = new Vector3(X + f[0], Y + f[1], Z + z);
 		obj[1].transform.position = new Vector3(X + f[0], Y + f[1] - 0.25f, Z + z-0.02f);
 		// Play and pause share one spot 3.75 in from the left edge. Pause starts with its renderer
-		// off, so only one of them shows.
+		// and collider off, so only one of them shows and takes a click.
 		obj[2].transform.position = new Vector3(BG_L_X + 3.75f, Y + f[1], Z + z-0.03f);
 		obj[3].transform.position = new Vector3(BG_L_X + 3.75f, Y + f[1], Z + z-0.03f);
 		// The hand starts at the left end of the timeline. The bar is 50 - 7.5 - 7.5 = 35 wide, so
@@ -74,6 +74,7 @@ public class test_bench_sound : MonoBehaviour
 		obj[4].transform.localScale = new Vector3(1.5f, 1.5f, 0.01f);
 
 		(obj[3].GetComponent(typeof(MeshRenderer)) as MeshRenderer).enabled = false;
+		(obj[3].GetComponent(typeof(BoxCollider)) as BoxCollider).enabled = false;
 
 		obj[0].renderer.material.mainTexture = texTmp[0];
 		// A texture scale of (-1, -1) flips the image on both axes.

@@ -49,8 +49,8 @@ public class timebar_collider_touch : MonoBehaviour {
 	{
 		if(gesture.pickObject==gameObject)
 		{
-			// While is_moving is set, Update leaves the hand alone; MovingFinished clears it when
-			// the seek tween ends.
+			// While is_moving is set, Update leaves the hand alone; a release clears it, unless it
+			// starts a seek tween, and then MovingFinished clears it when the tween ends.
 			is_moving=true;
 		}
 	}
@@ -61,6 +61,7 @@ public class timebar_collider_touch : MonoBehaviour {
 	
 	public void On_TouchUp(Gesture gesture)
 	{
+		is_moving=false;
 		if(gesture.pickObject==gameObject)
 		{
 			ray=Camera.main.ScreenPointToRay(Input.mousePosition);
@@ -74,6 +75,7 @@ public class timebar_collider_touch : MonoBehaviour {
 
 				ad.time=ad.clip.length*r;
 
+				is_moving=true;
 				iTween.MoveTo(hand_gameObject, iTween.Hash("islocal",true,"x", local_hit.x, "time" ,0.5, 
 				                                      "easetype", iTween.EaseType.easeInOutQuad, 					                                       
 				                                      "oncomplete", "MovingFinished", 

@@ -18,6 +18,7 @@ public class web_Drawing : MonoBehaviour {
 	}
 
 	GameObject df;
+	Texture2D IMAGE;
 
 	// Update is called once per frame
 	void Update () {
@@ -34,9 +35,9 @@ public class web_Drawing : MonoBehaviour {
 		if (WEB_Image_Loading && WEB_Image.progress >= 1)
 		{
 			print (WEB_Image.size);
-			Texture2D IMAGE = new Texture2D(1024, 1024, TextureFormat.DXT1, false);
-			// LoadImageIntoTexture resizes the texture to the downloaded image, so 1024x1024 is
-			// only the starting size.
+			// One texture serves every download: LoadImageIntoTexture resizes it to the downloaded
+			// image, so 1024x1024 is only the starting size.
+			if (IMAGE == null) IMAGE = new Texture2D(1024, 1024, TextureFormat.DXT1, false);
 			WEB_Image.LoadImageIntoTexture(IMAGE);
 			Target.renderer.material.mainTexture = IMAGE;
 			

@@ -47,8 +47,8 @@ def f_list(**named):
     return ",".join(("%g" % v) for v in f)
 
 
-def layer(kind, num, z, f, s="", i="", t="", a="", model="", Z=None, W=0, H=0):
-    return {"kind": kind, "num": str(num), "X": "0", "Y": "0",
+def layer(kind, num, z, f, s="", i="", t="", a="", model="", Z=None, W=0, H=0, X=0):
+    return {"kind": kind, "num": str(num), "X": "%g" % X, "Y": "0",
             "Z": "%g" % (z * DELTA_Z if Z is None else Z), "W": "%g" % W, "H": "%g" % H, "z": str(z),
             "f": f, "s": s, "i": i, "t": t, "a": a, "model": model}
 
@@ -123,9 +123,10 @@ page("page_1", [
     layer("Audio", 10, 10, f_list(f0=1, f2=1, f3=0.2), a=ASSET + "audio_1.wav"),
     # Audio without bar (f[2] 0): plays at once, looping (f[1] 1).
     layer("Audio", 11, 11, f_list(f1=1, f2=0, f3=0), a=ASSET + "audio_2.wav"),
-    # Masks: a window of f[0] x f[1] centred at (f[2], f[3]), turned f[4]; in front of every layer.
-    layer("Mask", 12, 0, f_list(f0=100, f1=100), Z=-8.5),
-    layer("Mask", 13, 0, f_list(f0=110, f1=110, f4=5), Z=-8.5),
+    # Masks: a window of half-width f[0] and half-height f[1] centred at (X + f[2], f[3]), turned f[4];
+    # in front of every layer.
+    layer("Mask", 12, 0, f_list(f0=50, f1=50), Z=-8.5),
+    layer("Mask", 13, 0, f_list(f0=55, f1=55, f4=5), Z=-8.5, X=10),
     # Txt with one fixed text (f[42] = f[43] = 0): the URL s[2] itself.
     layer("Txt", 14, 12, f_list(f3=5, f4=0, f5=-45, f11=1, f15=1, f17=0, f18=500),
           s="linear|linear|" + ASSET + "txt_welcome.txt||||", i="0"),

@@ -73,11 +73,12 @@ namespace UnityEngine
 		}
 
 		public void Play() { Play(0); }
+		// The delay is in samples at a 44.1 kHz reference, whatever the clip's own rate.
 		public void Play(ulong delay)
 		{
 			if (m_playing) m_time = 0;
 			m_playing = true;
-			m_delay = m_clip != null && m_clip.frequency > 0 ? (double)delay / m_clip.frequency : 0;
+			m_delay = (double)delay / 44100;
 		}
 		public void Pause() { m_playing = false; }
 		public void Stop() { m_playing = false; m_time = 0; m_delay = 0; }

@@ -51,6 +51,24 @@ public class ImageTracker
 			mActiveDataSets.Add(dataSet);
 		return true;
 	}
+
+	public bool DeactivateDataSet(DataSet dataSet)
+	{
+		return mActiveDataSets.Remove(dataSet);
+	}
+
+	// Destroys the dataset's trackables' objects when asked; the dataset itself is dropped.
+	public bool DestroyDataSet(DataSet dataSet, bool destroyGameObjects)
+	{
+		if (mActiveDataSets.Contains(dataSet))
+			return false;
+		if (destroyGameObjects)
+			foreach (ImageTargetBehaviour tb in dataSet.mTrackables)
+				if (tb != null)
+					Object.Destroy(tb.gameObject);
+		dataSet.mTrackables.Clear();
+		return true;
+	}
 }
 
 public class DataSet

@@ -1,0 +1,1 @@
+{"layer_size":1,"layer_1":{"persian_name":"شماره ۸","version":"1","id":"ds_17_1"}}
