@@ -113,7 +113,7 @@ public class CFX_Touch : MonoBehaviour {
 		if (gesture.touchCount == 1) {
 			var pos = gesture.GetTouchToWordlPoint(1);
 			if (this.newPivot) {
-				this.deltaPosition = pos - base.transform.position;
+				this.deltaPosition = pos - transform.position;
 				this.newPivot = false;
 			}
 			deltaPosition = Time.deltaTime * gesture.deltaPosition*8;

@@ -48,18 +48,17 @@ public class CloudRecoEventHandler : MonoBehaviour, ICloudRecoEventHandler
 		
         // The keys are assigned only while the behaviour is disabled, and it is enabled again only
         // after both are set.
-        CloudRecoBehaviour temp= FindObjectOfType<CloudRecoBehaviour>() as CloudRecoBehaviour;
-        temp.enabled = false;
+        CloudRecoBehaviour cloudRecoBehaviour = FindObjectOfType<CloudRecoBehaviour>();
+        cloudRecoBehaviour.enabled = false;
 		
-        CloudRecoBehaviour temp2 = FindObjectOfType<CloudRecoBehaviour>() as CloudRecoBehaviour;
         System.Random rnd = new System.Random();
         // Next(n) returns 0 to n-1, so a single pair always gives index 0; an empty array gives 0
         // too, and indexing it throws.
         int keycount=rnd.Next(acc_Key.Length);
-        temp2.AccessKey = acc_Key[keycount];
-        temp2.SecretKey = sec_Key[keycount];
+        cloudRecoBehaviour.AccessKey = acc_Key[keycount];
+        cloudRecoBehaviour.SecretKey = sec_Key[keycount];
 		
-        temp2.enabled = true;
+        cloudRecoBehaviour.enabled = true;
     }
 
     void OnGUI()

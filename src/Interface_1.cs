@@ -150,8 +150,6 @@ public class Interface_1 : MonoBehaviour
 
 	public bool audio_gui_is_enable = false;
 
-	static Dictionary<string, int> dr;
-
 	public static string logicStr = string.Empty;
 
 

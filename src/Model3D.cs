@@ -21,7 +21,6 @@ public class Model3D
     List<int> iii = new List<int>();
 	float sheet_width_unit;
     Vector2 WH_trackable;
-    static Dictionary<string, int> ds;
 
     public Model3D(int _num, float _X, float _Y, float _Z, float _W, float _H, int _z, 
                 GameObject _model_3d, 
@@ -287,7 +286,7 @@ public class Model3D
        
             // The button is skipped only when f[21] is near 0 and s[2] is empty or one space.
             // Otherwise it goes on the invisible box collider.
-            LinkButton tempLinkButton = (LinkButton)model_3d_box_collider.AddComponent<LinkButton>();
+            LinkButton tempLinkButton = model_3d_box_collider.AddComponent<LinkButton>();
             //reshape link
             if(s[2] == string.Empty || s[2]==" ")
             {

@@ -98,7 +98,7 @@ public class OnTouchScript : MonoBehaviour
 
 	public void On_TouchStart (Gesture gesture)
 	{
-		if (gesture.pickObject == base.gameObject) {
+		if (gesture.pickObject == gameObject) {
 			prev_rotating = rotating;
 			move_finger = false;
 			touched_listener = true;
@@ -116,7 +116,7 @@ public class OnTouchScript : MonoBehaviour
 
 	public void On_TouchDown (Gesture gesture)
 	{
-		if (gesture.pickObject == base.gameObject) {
+		if (gesture.pickObject == gameObject) {
 			
 			rotating = false;
 			
@@ -161,7 +161,7 @@ public class OnTouchScript : MonoBehaviour
 
 	public void On_TouchUp (Gesture gesture)
 	{
-		if (gesture.pickObject == base.gameObject) {
+		if (gesture.pickObject == gameObject) {
 			rotating = prev_rotating;
 			print ("SlidShow On_TouchUp");
 			

@@ -44,7 +44,7 @@ public class PanoramaSetData : MonoBehaviour
 			// Spin angle grows 4 degrees per rendered frame, so rotation speed follows the frame
 			// rate rather than wall time.
 			float alpha = Time.frameCount*4;
-			Rect tem2 = new Rect((Screen.width/2f)-(Spinner.width/2f), (Screen.height/2f)-(Spinner.height/2f), (float)Spinner.width, (float)Spinner.height);
+			Rect tem2 = new Rect((Screen.width/2f)-(Spinner.width/2f), (Screen.height/2f)-(Spinner.height/2f), Spinner.width, Spinner.height);
 			GUIUtility.RotateAroundPivot(alpha, tem2.center);
 			GUI.DrawTexture(tem2, Spinner);
 			// Restores the matrix saved above so the rotation applies only to the spinner and not

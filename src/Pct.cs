@@ -16,7 +16,6 @@ public class Pct
     List<Texture2D> texture = new List<Texture2D>();
     List<float> f = new List<float>();
     List<int> iii = new List<int>();
-    static Dictionary<string, int> dt;
 
     public Pct(int _num, float _X, float _Y, float _Z, float _W, float _H, int _z, 
                 Texture2D[] _texture, 
@@ -118,7 +117,7 @@ public class Pct
             }
 
             // Set without a null check.
-            pct_cube.renderer.material.mainTexture = (Texture)texture[0];
+            pct_cube.renderer.material.mainTexture = texture[0];
 
              if (f[21] > -0.5 && f[21] <.5 && (s[2] == string.Empty || s[2]==" "))
             {

@@ -555,7 +555,7 @@ public class ProgressBar : MonoBehaviour
 	{
 		load_item_number = load_num;
 		current_number = current_num;
-		percent = (float)current_number / (float)load_item_number;
+		percent = (float)current_number / load_item_number;
 		if (percent >= 1) {
 			percent = 1;
 		}

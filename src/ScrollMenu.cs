@@ -395,9 +395,6 @@ GetComponent<ProgressBar>().ShowErrore1("data_set_download_id");
 			// Each catalogue is cached under the MD5 of its request URL, with .DS for the menu
 			// catalogue and .PDS for the pattern catalogue.
 			string md5 = CalculateMD5Hash("http://assets.example/webservice.php?Server_Key=YOUR_SERVER_KEY&Type=cat");
-string RootFolderPath = Application.persistentDataPath;
-string CacheFolderPath = Path.Combine(RootFolderPath,"CacheJasonContent");
-
 			if (!Directory.Exists(CacheFolderPath))
 				Directory.CreateDirectory(CacheFolderPath);
 			File.WriteAllBytes(Application.persistentDataPath + "/CacheJasonContent/" + md5 + ".DS", www.bytes);
@@ -577,9 +574,9 @@ string CacheFolderPath = Path.Combine(RootFolderPath,"CacheJasonContent");
 			return new Rect((Screen.width / 2) - TLx/2 - FinalWidth/2,0 +TLy, FinalWidth,FinalHeigth);
 		}
 		else if(_type == "lc" || _type == "cl") 
-		{  return new Rect(0 + TLx,(Screen.height >> 1) - TLy/2 - FinalHeigth/2, FinalWidth, FinalHeigth);}
+		{  return new Rect(0 + TLx,(Screen.height / 2) - TLy/2 - FinalHeigth/2, FinalWidth, FinalHeigth);}
 		else if(_type == "rc" || _type == "cr") 
-		{  return new Rect(Screen.width - TLx - FinalWidth, (Screen.height >> 1) - TLy/2 - FinalHeigth/2, FinalWidth,FinalHeigth);}
+		{  return new Rect(Screen.width - TLx - FinalWidth, (Screen.height / 2) - TLy/2 - FinalHeigth/2, FinalWidth,FinalHeigth);}
 		else if(_type == "free") 
 		{  return new Rect(TLx , TLy ,FinalWidth, FinalHeigth);}
 		else {return myrect;}

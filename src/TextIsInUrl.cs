@@ -17,7 +17,6 @@ public class TextIsInUrl : MonoBehaviour {
 	public void ReadURL(Txt _txt)
 	{
 		txt = _txt;
-		id = id;
 		StartCoroutine(IEReadURL());
 	}
 	

@@ -9,14 +9,12 @@ public class main_tmp : MonoBehaviour {
     }
 	
 	public void read_jason(){
-		string the_text = null;
 		// Reads jsn.txt from the data folder and prints it for debugging; a missing file throws
 		// here.
 		StreamReader sr =  new StreamReader(Application.dataPath+ "/jsn.txt");
 		string sr_text = sr.ReadToEnd();
 		sr.Close();
-		the_text = sr_text;
-		print(the_text);
+		print(sr_text);
 	}
 	
 	// Update is called once per frame
