@@ -73,7 +73,7 @@ public class ArchiveController : MonoBehaviour
     /// Field initialisers run when the component is constructed, where Screen.height may not yet
     /// match the running screen.
     /// </summary>
-    private float k = (Screen.height) * 80 / 800;
+    private float scroll_gain = (Screen.height) * 80 / 800;
     public GUIStyle font_style;
 
 

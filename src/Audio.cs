@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class Audio{
 	
 	private AudioSource ad;
-	private GameObject audio_containre;
+	private GameObject audio_container;
 	
 	public GameObject MAIN_PARENT;
 	
@@ -48,8 +48,8 @@ public class Audio{
 			// f[2] near 0 plays in the scene with no GUI; otherwise a screen time bar is added.
 			if(f[2] > -0.5f && f[2] < 0.5f)
 			{
-				audio_containre = new GameObject("audio_container_" + num.ToString());	
-				ad = audio_containre.AddComponent("AudioSource") as AudioSource;
+				audio_container = new GameObject("audio_container_" + num.ToString());	
+				ad = audio_container.AddComponent("AudioSource") as AudioSource;
 				ad.audio.clip		= _ac;
 				ad.volume			= 1f;
 				ad.rolloffMode		= AudioRolloffMode.Linear;
@@ -71,13 +71,13 @@ public class Audio{
 			else
 			{
 				Object.FindObjectOfType<Interface_1>().audio_gui_is_enable = true;
-				audio_containre = new GameObject("audio_container_" + num.ToString());	
-				ad = audio_containre.AddComponent("AudioSource") as AudioSource;
+				audio_container = new GameObject("audio_container_" + num.ToString());	
+				ad = audio_container.AddComponent("AudioSource") as AudioSource;
 				ad.audio.clip		= _ac;
 				ad.volume			= 1f;
 				ad.rolloffMode		= AudioRolloffMode.Linear;
 				ad.maxDistance		= 30000f;
-				GUITimebarController GTC = audio_containre.AddComponent<GUITimebarController>();
+				GUITimebarController GTC = audio_container.AddComponent<GUITimebarController>();
 				GTC.ad = ad;
 				
 				// f[0] near 1 starts playback at once; otherwise the clip waits for the play

@@ -17,7 +17,7 @@ public class CFX_Touch : MonoBehaviour {
 	
 	int current_slide;//id of current slide
 	int next_slide;//next gallery
-	int perv_side;//the last gallery
+	int prev_side;//the last gallery
 	int my_slide;//close gallery
 
 	string Moving_status;//movement
@@ -124,7 +124,7 @@ public class CFX_Touch : MonoBehaviour {
 			}
 			if(deltaPosition.x < 0 && !is_moving )
 			{
-					goPerv();
+					goPrev();
 			}
 		}
 	}
@@ -137,7 +137,7 @@ public class CFX_Touch : MonoBehaviour {
 		// only drops the click.
 		if( GUI.Button(ResizeGUI( new Rect(0, 0, 100, 600 ), "tl" ), "perv") && !is_moving)
 		{
-			goPerv();
+			goPrev();
 		}
 		if( GUI.Button(ResizeGUI( new Rect(900, 0, 100, 600 ), "tl" ), "next") && !is_moving)
 		{
@@ -179,7 +179,7 @@ public class CFX_Touch : MonoBehaviour {
 		
 		// Going back, x_new runs from 0 to -1600. The incoming slide travels from -1601 to -1 and
 		// the outgoing one from -1 to 1599, so they move the other way.
-		if(Moving_status=="perv")
+		if(Moving_status=="prev")
 		{
 			GUI.DrawTexture(ResizeGUI(new Rect(x_old-x_new, 0, 800, 600),"cc"), SlideArray[next_slide]);
 			GUI.DrawTexture(ResizeGUI(new Rect(-1-x_new, 0, 800, 600),"cc"), SlideArray[my_slide]);
@@ -203,14 +203,14 @@ public class CFX_Touch : MonoBehaviour {
 		
 	}
 			
-	void goPerv()
+	void goPrev()
 	{
 		if(!is_moving)
 		{
 			// Stopping coroutines here and again after the tween starts means at most one wait
 			// timer is pending per move.
 			StopAllCoroutines();
-			Moving_status="perv" ;
+			Moving_status="prev" ;
 			is_moving=true;
 			x_old=-1601;
 			x_new=0;
@@ -320,9 +320,9 @@ public class CFX_Touch : MonoBehaviour {
 			goNext();
 		}
 		
-		if(Moving_status=="perv"  && !is_moving)
+		if(Moving_status=="prev"  && !is_moving)
 		{
-			goPerv();
+			goPrev();
 		}
 	}
 	

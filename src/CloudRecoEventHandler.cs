@@ -54,9 +54,9 @@ public class CloudRecoEventHandler : MonoBehaviour, ICloudRecoEventHandler
         System.Random rnd = new System.Random();
         // Next(n) returns 0 to n-1, so a single pair always gives index 0; an empty array gives 0
         // too, and indexing it throws.
-        int keycount=rnd.Next(acc_Key.Length);
-        cloudRecoBehaviour.AccessKey = acc_Key[keycount];
-        cloudRecoBehaviour.SecretKey = sec_Key[keycount];
+        int keyIndex=rnd.Next(acc_Key.Length);
+        cloudRecoBehaviour.AccessKey = acc_Key[keyIndex];
+        cloudRecoBehaviour.SecretKey = sec_Key[keyIndex];
 		
         cloudRecoBehaviour.enabled = true;
     }

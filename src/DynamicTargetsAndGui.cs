@@ -65,10 +65,10 @@ public class DynamicTargetsAndGui : MonoBehaviour
                 // Clearing the tracker name along with both dictionaries leaves nothing pointing
                 // at the content destroyed below.
                 ps1.current_name_tracker = null;
-                var new_target_rec = GameObject.Find("parent_cube");
+                var parent_cube = GameObject.Find("parent_cube");
                 // GameObject.Find returns null if parent_cube is absent, and Destroy is then
                 // called with null.
-                Destroy(new_target_rec);
+                Destroy(parent_cube);
                 // Only active main1 objects are found, so inactive ones survive the refresh.
                 main1[] all_obj_contents = GameObject.FindObjectsOfType<main1>();
                 foreach (main1 obj in all_obj_contents)

@@ -97,7 +97,7 @@ public class Interface_1 : MonoBehaviour
 	
 	//Scrollable thing to adding magzine
 	public GUISkin minetia_style;
-	float k;
+	float scroll_gain;
 	public int scroll_move = -60;
 	public int scroll_begin = -60;
 	public int scroll_end = 200;
@@ -158,7 +158,7 @@ public class Interface_1 : MonoBehaviour
 
 	void Start () {
 		
-		k = Screen.height * 80f / 800f;
+		scroll_gain = Screen.height * 80f / 800f;
 		DataSetIsCloud = false;
 		ps1 =  GameObject.Find ("PersistentObject").GetComponent<PersistentScript1> ();
 		
@@ -224,7 +224,7 @@ public class Interface_1 : MonoBehaviour
 
 
 
-	public System.Collections.IEnumerator DwonloadNewMainAndPatternDataSet(){
+	public System.Collections.IEnumerator DownloadNewMainAndPatternDataSet(){
 
 		bool ther_is_error = false;
 		bool ther_is_error_2 = false;
@@ -495,7 +495,7 @@ public class Interface_1 : MonoBehaviour
 				newPivot = false;
 			}
 			
-			deltaPosition = Time.deltaTime * gesture.deltaPosition*k;
+			deltaPosition = Time.deltaTime * gesture.deltaPosition*scroll_gain;
 			
 			if(deltaPosition.y>0){
 				if (scroll_move > scroll_begin)

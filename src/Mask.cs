@@ -5,7 +5,7 @@ public class Mask
 {
 	public GameObject MAIN_PARENT;
 	private GameObject mask_parent;
-	private float number_of_some_element;
+	private float number_of_elements;
 
 	public int num;
 	public float X;
@@ -25,7 +25,7 @@ public class Mask
 	
 	
 	public Mask(int _num, float _X, float _Y, float _Z, float _W, float _H, 
-	            int _z, float[] _f, string[] _s, GameObject _parent, float _number_of_some_element, float _delta_z)
+	            int _z, float[] _f, string[] _s, GameObject _parent, float _number_of_elements, float _delta_z)
 	{
 
 		num = _num;
@@ -42,7 +42,7 @@ public class Mask
 		s.AddRange(_s);
 		f.AddRange(_f);
 		MAIN_PARENT = _parent;
-		number_of_some_element = _number_of_some_element;
+		number_of_elements = _number_of_elements;
 		delta_z = _delta_z;
 		
 		

@@ -40,22 +40,22 @@ public class PanoramaSetData : MonoBehaviour
 
 		if(splash)
 		{
-			Matrix4x4 tem1 = GUI.matrix;
+			Matrix4x4 saved_matrix = GUI.matrix;
 			// Spin angle grows 4 degrees per rendered frame, so rotation speed follows the frame
 			// rate rather than wall time.
 			float alpha = Time.frameCount*4;
-			Rect tem2 = new Rect((Screen.width/2f)-(Spinner.width/2f), (Screen.height/2f)-(Spinner.height/2f), Spinner.width, Spinner.height);
-			GUIUtility.RotateAroundPivot(alpha, tem2.center);
-			GUI.DrawTexture(tem2, Spinner);
+			Rect spinner_rect = new Rect((Screen.width/2f)-(Spinner.width/2f), (Screen.height/2f)-(Spinner.height/2f), Spinner.width, Spinner.height);
+			GUIUtility.RotateAroundPivot(alpha, spinner_rect.center);
+			GUI.DrawTexture(spinner_rect, Spinner);
 			// Restores the matrix saved above so the rotation applies only to the spinner and not
 			// to later GUI calls.
-			GUI.matrix = tem1;
+			GUI.matrix = saved_matrix;
 		}
 	}
 	
 	public Rect ResizeGUI(Rect _rect, string _type)
 	{
-		Rect tem = new Rect (0, 0, 0, 0);
+		Rect new_rect = new Rect (0, 0, 0, 0);
 		float _x, _y, _w, _h;
 
 		// Scales against the shorter screen side: a 2048 reference in portrait, 1536 in landscape.
@@ -79,46 +79,46 @@ public class PanoramaSetData : MonoBehaviour
 		
 		if(_type == "lt" || _type == "tl")//left top
 		{
-			tem = new Rect(0 + _x, 0 + _y, _w, _h);
+			new_rect = new Rect(0 + _x, 0 + _y, _w, _h);
 		}
 		else if(_type == "lb" || _type == "bl")//left down
 		{
-			tem = new Rect(0 + _x, Screen.height - _y - _h, _w, _h);
+			new_rect = new Rect(0 + _x, Screen.height - _y - _h, _w, _h);
 		}
 		else if(_type == "rt" || _type == "tr")//right top
 		{
-			tem = new Rect(Screen.width - _x - _w, 0 + _y, _w, _h);
+			new_rect = new Rect(Screen.width - _x - _w, 0 + _y, _w, _h);
 		}
 		else if(_type == "rb" || _type == "br")//right down
 		{
-			tem = new Rect(Screen.width - _x - _w, Screen.height - _y - _h, _w, _h);
+			new_rect = new Rect(Screen.width - _x - _w, Screen.height - _y - _h, _w, _h);
 		}
 		else if(_type == "cb" || _type == "bc")//center down
 		{
 			// Centred variants subtract half of _x as well, so _x shifts the box left of centre by
 			// half its scaled value.
-			tem = new Rect((Screen.width/2)-((_x/2) + (_w/2)), Screen.height - _y - _h, _w, _h);
+			new_rect = new Rect((Screen.width/2)-((_x/2) + (_w/2)), Screen.height - _y - _h, _w, _h);
 		}
 		else if(_type == "cc")//center
 		{
-			tem = new Rect((Screen.width/2)-((_x/2) + (_w/2)), (Screen.height/2)-((_y/2) + (_h/2)), _w, _h);
+			new_rect = new Rect((Screen.width/2)-((_x/2) + (_w/2)), (Screen.height/2)-((_y/2) + (_h/2)), _w, _h);
 		}
 		else if(_type == "ct" || _type == "tc")//center top
 		{
-			tem = new Rect((Screen.width/2)-((_x/2) + (_w/2)), 0 + _y, _w, _h);
+			new_rect = new Rect((Screen.width/2)-((_x/2) + (_w/2)), 0 + _y, _w, _h);
 		}
 		else if(_type == "lc" || _type == "cl")//left center
 		{
-			tem = new Rect(0 + _x, (Screen.height/2)-((_y/2) + (_h/2)), _w, _h);
+			new_rect = new Rect(0 + _x, (Screen.height/2)-((_y/2) + (_h/2)), _w, _h);
 		}
 		else if(_type == "rc" || _type == "cr")//right center
 		{
-			tem = new Rect(Screen.width - _x - _w, (Screen.height/2)-((_y/2) + (_h/2)), _w, _h);
+			new_rect = new Rect(Screen.width - _x - _w, (Screen.height/2)-((_y/2) + (_h/2)), _w, _h);
 		}
 		else if(_type == "free")//free
 		{
-			tem = new Rect(_x, _y, _w, _h);
+			new_rect = new Rect(_x, _y, _w, _h);
 		}
-		return tem;
+		return new_rect;
 	}
 }

@@ -307,8 +307,8 @@ public class PersistentScript1 : MonoBehaviour
 			   		 
 				    if(!hasNewMainAndPatternDatasetInCache)
 				    {
-						print ("DwonloadNewMainAndPatternDataSet");
-					  	StartCoroutine (intr_1.DwonloadNewMainAndPatternDataSet ());
+						print ("DownloadNewMainAndPatternDataSet");
+					  	StartCoroutine (intr_1.DownloadNewMainAndPatternDataSet ());
 				    }
 				    else 
 				    {
@@ -531,11 +531,11 @@ public class PersistentScript1 : MonoBehaviour
 					// Counts trackables by splitting the XML on '<' and subtracting 6 fixed pieces
 					// per file. The main datasets are then counted in list order, and each one is
 					// kept only while the running total stays at or below 30.
-					string[] yyy = www_pattern_dataset_xml.text.Split ("<" .ToCharArray ());
-					trackableNumber = layer_size2 > 0 ? yyy.Length - 6 : 0;
+					string[] pattern_xml_pieces = www_pattern_dataset_xml.text.Split ("<" .ToCharArray ());
+					trackableNumber = layer_size2 > 0 ? pattern_xml_pieces.Length - 6 : 0;
 					for (int i = 0; i < www_main_dataset_xml.Length; i++) {
-						string[] rrr = www_main_dataset_xml [i].text.Split ("<" .ToCharArray ());
-						trackableNumber += rrr.Length - 6;
+						string[] main_xml_pieces = www_main_dataset_xml [i].text.Split ("<" .ToCharArray ());
+						trackableNumber += main_xml_pieces.Length - 6;
 						if(trackableNumber <= 30)
 						{
 							mainDataSetDownloadNumber ++;
@@ -633,7 +633,7 @@ public class PersistentScript1 : MonoBehaviour
 	public static Rect ResizeGUI(Rect _rect, string _type)
 	{
     
-		Rect tem = new Rect (0, 0, 0, 0);
+		Rect new_rect = new Rect (0, 0, 0, 0);
 		float _x, _y, _w, _h;
 		
 		// Same layout as PanoramaSetData.ResizeGUI, but with reference sizes 1280 portrait and 800
@@ -657,44 +657,44 @@ public class PersistentScript1 : MonoBehaviour
 
 		if(_type == "lt" || _type == "tl")//left top
 		{
-			tem = new Rect(0 + _x, 0 + _y, _w, _h);
+			new_rect = new Rect(0 + _x, 0 + _y, _w, _h);
 		}
 		else if(_type == "lb" || _type == "bl")//left down
 		{
-			tem = new Rect(0 + _x, Screen.height - _y - _h, _w, _h);
+			new_rect = new Rect(0 + _x, Screen.height - _y - _h, _w, _h);
 		}
 		else if(_type == "rt" || _type == "tr")//right top
 		{
-			tem = new Rect(Screen.width - _x - _w, 0 + _y, _w, _h);
+			new_rect = new Rect(Screen.width - _x - _w, 0 + _y, _w, _h);
 		}
 		else if(_type == "rb" || _type == "br")//right down
 		{
-			tem = new Rect(Screen.width - _x - _w, Screen.height - _y - _h, _w, _h);
+			new_rect = new Rect(Screen.width - _x - _w, Screen.height - _y - _h, _w, _h);
 		}
 		else if(_type == "cb" || _type == "bc")//center down
 		{
-			tem = new Rect((Screen.width/2)-((_x/2) + (_w/2)), Screen.height - _y - _h, _w, _h);
+			new_rect = new Rect((Screen.width/2)-((_x/2) + (_w/2)), Screen.height - _y - _h, _w, _h);
 		}
 		else if(_type == "cc")//center
 		{
-			tem = new Rect((Screen.width/2)-((_x/2) + (_w/2)), (Screen.height/2)-((_y/2) + (_h/2)), _w, _h);
+			new_rect = new Rect((Screen.width/2)-((_x/2) + (_w/2)), (Screen.height/2)-((_y/2) + (_h/2)), _w, _h);
 		}
 		else if(_type == "ct" || _type == "tc")//center top
 		{
-			tem = new Rect((Screen.width/2)-((_x/2) + (_w/2)), 0 + _y, _w, _h);
+			new_rect = new Rect((Screen.width/2)-((_x/2) + (_w/2)), 0 + _y, _w, _h);
 		}
 		else if(_type == "lc" || _type == "cl")//left center
 		{
-			tem = new Rect(0 + _x, (Screen.height/2)-((_y/2) + (_h/2)), _w, _h);
+			new_rect = new Rect(0 + _x, (Screen.height/2)-((_y/2) + (_h/2)), _w, _h);
 		}
 		else if(_type == "rc" || _type == "cr")//right center
 		{
-			tem = new Rect(Screen.width - _x - _w, (Screen.height/2)-((_y/2) + (_h/2)), _w, _h);
+			new_rect = new Rect(Screen.width - _x - _w, (Screen.height/2)-((_y/2) + (_h/2)), _w, _h);
 		}
 		else if(_type == "free")//free
 		{
-			tem = new Rect(_x, _y, _w, _h);
+			new_rect = new Rect(_x, _y, _w, _h);
 		}
-		return tem;
+		return new_rect;
 	}
 }

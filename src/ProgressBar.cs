@@ -609,48 +609,48 @@ public class ProgressBar : MonoBehaviour
 	/// factor is 0.5, so a 582x90 box becomes 291x45.
 	/// </summary>
 	public static Rect ResizeGUI(Rect _rect,string _type){//c=center,t=top,b=button,l=left,r=right,f=free
-		float x,y,xx,yy;
+		float w,h,x,y;
 		Rect new_rect_zero = new Rect(0,0,0,0);
 		if (Screen.width <= Screen.height) {
-			x = Screen.width*_rect.width/2560 ;
-			y = Screen.width*_rect.height/2560;
-			xx = Screen.width*_rect.x/2560;
-			yy = Screen.width*_rect.y/2560;
+			w = Screen.width*_rect.width/2560 ;
+			h = Screen.width*_rect.height/2560;
+			x = Screen.width*_rect.x/2560;
+			y = Screen.width*_rect.y/2560;
 		}
 		else{
-			x = Screen.height*_rect.width/1600;
-			y = Screen.height*_rect.height/1600;
-			xx = Screen.height*_rect.x/1600;
-			yy = Screen.height*_rect.y/1600;
+			w = Screen.height*_rect.width/1600;
+			h = Screen.height*_rect.height/1600;
+			x = Screen.height*_rect.x/1600;
+			y = Screen.height*_rect.y/1600;
 		}
 		/****************	Left	***************/
 		if (_type == "lt" || _type == "tl") {		//left-top
-			new_rect_zero = new Rect (0 + xx, 0 + yy, x, y);
+			new_rect_zero = new Rect (0 + x, 0 + y, w, h);
 		} else if (_type == "lb" || _type == "bl") {	//left-bottom
-			new_rect_zero = new Rect (0 + xx, Screen.height - yy - y, x, y);
+			new_rect_zero = new Rect (0 + x, Screen.height - y - h, w, h);
 		}
 		/****************	Right	***************/
 		else if (_type == "rt" || _type == "tr") {	//right-top
-			new_rect_zero = new Rect (Screen.width - xx - x, 0 + yy, x, y);
+			new_rect_zero = new Rect (Screen.width - x - w, 0 + y, w, h);
 		} else if (_type == "rb" || _type == "br") {	//right-bottom
-			new_rect_zero = new Rect (Screen.width - xx - x, Screen.height - yy - y, x, y);
+			new_rect_zero = new Rect (Screen.width - x - w, Screen.height - y - h, w, h);
 		}
 		/****************	Center	***************/
 		else if (_type == "cb" || _type == "bc") {	//center-bottom
-			new_rect_zero = new Rect (Screen.width / 2 - xx / 2 - x / 2, Screen.height - yy - y, x, y);
+			new_rect_zero = new Rect (Screen.width / 2 - x / 2 - w / 2, Screen.height - y - h, w, h);
 		} else if (_type == "cc") {	//center-center
 			// For "cc" the offsets are halved around the screen centre. On 1280x800 with x=100
 			// (scaled to 50), a 291-wide rect starts at 640 - 25 - 145.5 = 469.5. Raising x moves
 			// the rect left.
-			new_rect_zero = new Rect (Screen.width / 2 - xx / 2 - x / 2, Screen.height / 2 - yy / 2 - y / 2, x, y);
+			new_rect_zero = new Rect (Screen.width / 2 - x / 2 - w / 2, Screen.height / 2 - y / 2 - h / 2, w, h);
 		} else if (_type == "ct" || _type == "tc") {	//center-top
-			new_rect_zero = new Rect (Screen.width / 2 - xx / 2 - x / 2, 0 + yy, x, y);
+			new_rect_zero = new Rect (Screen.width / 2 - x / 2 - w / 2, 0 + y, w, h);
 		} else if (_type == "lc" || _type == "cl") {	//center-left
-			new_rect_zero = new Rect (0 + xx, Screen.height / 2 - yy / 2 - y / 2, x, y);
+			new_rect_zero = new Rect (0 + x, Screen.height / 2 - y / 2 - h / 2, w, h);
 		} else if (_type == "rc" || _type == "cr") {	//center-rigth
-			new_rect_zero = new Rect (Screen.width - xx - x, Screen.height / 2 - yy / 2 - y / 2, x, y);
+			new_rect_zero = new Rect (Screen.width - x - w, Screen.height / 2 - y / 2 - h / 2, w, h);
 		} else if (_type == "free") {		//free
-			new_rect_zero = new Rect (xx, yy, x, y);
+			new_rect_zero = new Rect (x, y, w, h);
 		}
 		
 		return new_rect_zero;

@@ -56,7 +56,7 @@ public class ScrollMenu : MonoBehaviour {
 	/// <summary>
 	/// Scroll gain scales with screen height; at a height of 800 it is 80.
 	/// </summary>
-	float k;//نسبت پیکسل به اینچ در سیستم عامل اندروید
+	float scroll_gain;//نسبت پیکسل به اینچ در سیستم عامل اندروید
 
 	List<int> patternIndexForDownload = new List<int>();
 	string renderStr; // string to be rendered
@@ -80,7 +80,7 @@ public class ScrollMenu : MonoBehaviour {
 	// Use this for initialization
 	PersistentScript1 ps1;
 	void Start () {
-		k = Screen.height*80f/800f;
+		scroll_gain = Screen.height*80f/800f;
 		ps1 = GameObject.Find("PersistentObject").GetComponent<PersistentScript1>();
 		RootFolderPath = Application.persistentDataPath;
 		CacheFolderPath = Path.Combine(RootFolderPath,"CacheJasonContent");
@@ -147,7 +147,7 @@ public class ScrollMenu : MonoBehaviour {
 
 			// This overwrites the pivot offset computed just above, so only the frame's drag delta
 			// drives the scroll.
-			deltaPosition = Time.deltaTime*gesture.deltaPosition * k;
+			deltaPosition = Time.deltaTime*gesture.deltaPosition * scroll_gain;
 			
 			// Scrolling is only applied while still inside the range; the bounds are checked
 			// before the step, so the value can overshoot a bound by one step.
@@ -245,7 +245,7 @@ public class ScrollMenu : MonoBehaviour {
 	/// Runs with no errors reported to the UI: a failed set is logged and skipped, and the scene
 	/// still loads.
 	/// </summary>
-	IEnumerator DownloadPatternDataSet(int _dwnld_nmbr){
+	IEnumerator DownloadPatternDataSet(int _download_number){
 
 
 		downloadProgressBarAbove = true;
@@ -258,7 +258,7 @@ public class ScrollMenu : MonoBehaviour {
 		wwwDataSetXML = new WWW (serverURL + layer2[patternIndexForDownload[tt]][2] + ".xml");
 		wwwDataSetDat = new WWW (serverURL + layer2[patternIndexForDownload[tt]][2] + ".dat");
 		// The progress bar tracks only the .dat request, which is taken as the larger file.
-		GetComponent<ProgressBar>().ShowStandardMultiDownloadProgressBar(wwwDataSetDat , _dwnld_nmbr , tt+1 , "data_set_download_id");
+		GetComponent<ProgressBar>().ShowStandardMultiDownloadProgressBar(wwwDataSetDat , _download_number , tt+1 , "data_set_download_id");
 		
 		
 		yield return wwwDataSetXML;
@@ -331,7 +331,7 @@ GetComponent<ProgressBar>().ShowErrore1("data_set_download_id");
 	/// Step numbers start at 2 because the tapped set was step 1. Any failure keeps the scene from
 	/// loading, though the menu shows again and takes a new tap.
 	/// </summary>
-	IEnumerator DownloadPatternDataSetAfterDownloadingNormalDataSet(int _dwnld_nmbr){
+	IEnumerator DownloadPatternDataSetAfterDownloadingNormalDataSet(int _download_number){
 
 		downloadProgressBarAbove = true;
 		camera.depth = 10;
@@ -341,7 +341,7 @@ GetComponent<ProgressBar>().ShowErrore1("data_set_download_id");
 			
 			wwwDataSetXML = new WWW (serverURL + layer2[patternIndexForDownload[tt]][2] + ".xml");
 			wwwDataSetDat = new WWW (serverURL + layer2[patternIndexForDownload[tt]][2] + ".dat");
-			GetComponent<ProgressBar>().ShowStandardMultiDownloadProgressBar(wwwDataSetDat , _dwnld_nmbr , 1+tt+1 , "data_set_download_id");
+			GetComponent<ProgressBar>().ShowStandardMultiDownloadProgressBar(wwwDataSetDat , _download_number , 1+tt+1 , "data_set_download_id");
 			
 			
 			yield return wwwDataSetXML;
@@ -405,7 +405,7 @@ GetComponent<ProgressBar>().ShowErrore1("data_set_download_id");
 			File.WriteAllBytes(Application.persistentDataPath + "/CacheJasonContent/" + md5 + ".PDS", www_pattern.bytes);
 			
 			
-			read_jason();
+			read_json();
 			
 			
 		} else {
@@ -432,7 +432,7 @@ GetComponent<ProgressBar>().ShowErrore1("data_set_download_id");
 				yield return www;
 				yield return www_pattern;
 				
-				read_jason();
+				read_json();
 				
 			}else{
 				Debug.Log("this page is new and you need to connect to the internet and try again");
@@ -447,41 +447,41 @@ GetComponent<ProgressBar>().ShowErrore1("data_set_download_id");
 	/// so that index assignment can't go out of range. Rows are added without clearing, so a second
 	/// call appends after the earlier rows while reading them by their old indexes.
 	/// </summary>
-	public void read_jason(){
+	public void read_json(){
 		
-			JSONInStream x = new JSONInStream(www.text);
+			JSONInStream inStream = new JSONInStream(www.text);
 			
 			
-			x.Content("layer_size",out layer_size);
+			inStream.Content("layer_size",out layer_size);
 			for(int i = 0 ; i < layer_size; i++){ layer.Add(new List<string>());
 				for(int ii = 0 ; ii < array_Of_String.Length; ii++){ layer[i].Add ("Nand"); }}
 			
 			
 			// JSON objects are named from "layer_1" up to "layer_<layer_size>", using 1-based
 			// names.
-			for(int i = 0 ; i < layer_size; i ++){x.Start ("layer_"+(i+1)); //go into file 
-				for(int ii = 0; ii < array_Of_String.Length; ii++){		string temp1;
-					x.Content(array_Of_String[ii],out temp1); layer[i][ii] = temp1;
+			for(int i = 0 ; i < layer_size; i ++){inStream.Start ("layer_"+(i+1)); //go into file 
+				for(int ii = 0; ii < array_Of_String.Length; ii++){		string value;
+					inStream.Content(array_Of_String[ii],out value); layer[i][ii] = value;
 				}
-				x.End();}
+				inStream.End();}
 			
 			title = new string[layer_size];
 			for(int tt = 0 ; tt < layer.Count; tt++)      {title[tt] = layer[tt][0];}
 			
 			
-			JSONInStream z = new JSONInStream(www_pattern.text);
+			JSONInStream inStream2 = new JSONInStream(www_pattern.text);
 			
 			
-			z.Content("layer_size",out layer_size2);
+			inStream2.Content("layer_size",out layer_size2);
 			for(int i = 0 ; i < layer_size2; i++){ layer2.Add(new List<string>());
 				for(int ii = 0 ; ii < array_Of_String2.Length; ii++){ layer2[i].Add ("Nand"); }}
 			
 
-			for(int i = 0 ; i < layer_size2; i ++){z.Start ("layer_"+(i+1));
-				for(int ii = 0; ii < array_Of_String2.Length; ii++){		string temp1;
-					z.Content(array_Of_String2[ii],out temp1); layer2[i][ii] = temp1;	
+			for(int i = 0 ; i < layer_size2; i ++){inStream2.Start ("layer_"+(i+1));
+				for(int ii = 0; ii < array_Of_String2.Length; ii++){		string value;
+					inStream2.Content(array_Of_String2[ii],out value); layer2[i][ii] = value;	
 				}
-				z.End();}
+				inStream2.End();}
 		
 	}
 	

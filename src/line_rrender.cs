@@ -14,17 +14,17 @@ public class line_rrender : MonoBehaviour {
 		float yp;
 		float angle=0.01f;
 		// 6.28 / 0.01 gives a vertex count of 628.
-		int index=(int)(6.28/angle);
+		int vertexCount=(int)(6.28/angle);
 		LineRenderer  lr=gameObject.AddComponent<LineRenderer>();
 		lr.material=new Material(Shader.Find("Particles/Additive"));
 		lr.SetWidth(0.2f,0.2f);
-		lr.SetVertexCount(index);
+		lr.SetVertexCount(vertexCount);
 		int count=0;
-		float circleRed=35f;
+		float circleRadius=35f;
 		for(float i=0;i<6.28f;i+=angle)
 		{
-			xp=circleRed*Mathf.Cos(i);
-			yp=circleRed*Mathf.Sin(i);
+			xp=circleRadius*Mathf.Cos(i);
+			yp=circleRadius*Mathf.Sin(i);
 			
 			Vector3 pos=new Vector3(xp,yp,90);
 			

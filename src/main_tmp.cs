@@ -5,10 +5,10 @@ public class main_tmp : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-        read_jason();
+        read_json();
     }
 	
-	public void read_jason(){
+	public void read_json(){
 		// Reads jsn.txt from the data folder and prints it for debugging; a missing file throws
 		// here.
 		StreamReader sr =  new StreamReader(Application.dataPath+ "/jsn.txt");

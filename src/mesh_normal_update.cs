@@ -7,14 +7,14 @@ public class mesh_normal_update : MonoBehaviour {
 
 		// Reading .mesh gives this object its own mesh copy, so writing vertices back leaves the
 		// shared asset as it is.
-		Mesh msc= GetComponent<MeshFilter>().mesh;
+		Mesh mesh= GetComponent<MeshFilter>().mesh;
 		
-		Vector3[] vert=msc.vertices;
+		Vector3[] vert=mesh.vertices;
 		for (int i=0; i<vert.Length; i++) {
 			print(vert[i]);
 		}
 		
-		msc.vertices=vert;
+		mesh.vertices=vert;
 		
 	}
 	
