@@ -294,7 +294,7 @@ public class Interface_1 : MonoBehaviour
 					for(int i = 0; i< www_main_dataset_xml.Length ; i++){
 						string[] s1 = www_main_dataset_xml[i].text.Split("<".ToCharArray());
 						trackableNumber +=  s1.Length - 6;
-						if(trackableNumber <= 30 ){
+						if(trackableNumber <= ps1.trackableNumberLimit ){
 							mainDataSetDownloadNumber ++;							
 						}
 					}

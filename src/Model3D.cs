@@ -65,7 +65,7 @@ public class Model3D
         // Always six menu textures, taken from texture[1..6]; texture[0] is the model's own
         // texture. So seven textures are needed even when there is no menu.
         Texture2D[] MenuTexture = new Texture2D[6];
-        for (int i = 0; i < 6; i++)//six elements at most
+        for (int i = 0; i < MenuTexture.Length; i++)//six elements at most
         {
              MenuTexture[i] = texture[i+1];
         }

@@ -49,7 +49,7 @@ public class Pct
         string[] MenuElementSubAction = s[6].Split(',');
         // Six menu textures from texture[1..6]; texture[0] is the picture itself.
         Texture2D[] MenuTexture = new Texture2D[6];
-        for (int i = 0; i < 6; i++)//six elements at most
+        for (int i = 0; i < MenuTexture.Length; i++)//six elements at most
         {
              MenuTexture[i] = texture[i+1];
         }

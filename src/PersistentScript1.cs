@@ -530,13 +530,13 @@ public class PersistentScript1 : MonoBehaviour
 					
 					// Counts trackables by splitting the XML on '<' and subtracting 6 fixed pieces
 					// per file. The main datasets are then counted in list order, and each one is
-					// kept only while the running total stays at or below 30.
+					// kept only while the running total stays at or below trackableNumberLimit (30).
 					string[] pattern_xml_pieces = www_pattern_dataset_xml.text.Split ("<" .ToCharArray ());
 					trackableNumber = layer_size2 > 0 ? pattern_xml_pieces.Length - 6 : 0;
 					for (int i = 0; i < www_main_dataset_xml.Length; i++) {
 						string[] main_xml_pieces = www_main_dataset_xml [i].text.Split ("<" .ToCharArray ());
 						trackableNumber += main_xml_pieces.Length - 6;
-						if(trackableNumber <= 30)
+						if(trackableNumber <= trackableNumberLimit)
 						{
 							mainDataSetDownloadNumber ++;
 						}

@@ -74,7 +74,7 @@ public class SlideShow {
 		string[] p4 = s[6].Split (',');
 		}
 		Texture2D[] _t = new Texture2D[6];
-		for (int i = 0; i < 6; i++) {
+		for (int i = 0; i < _t.Length; i++) {
 			_t[i] = texture[i];	
 		}
 		

@@ -48,7 +48,7 @@ public class test_bench_sound : MonoBehaviour
 		// -25.
 		BG_L_X = X + f[0] - f[2] / 2;
 
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < obj.Length; i++)
 		{
 			obj[i] = GameObject.CreatePrimitive(PrimitiveType.Cube);
 			obj[i].name = "sound_box_" + num.ToString() + "_" + str_name[i];
